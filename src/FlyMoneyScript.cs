@@ -1,0 +1,170 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Производит подбор монет бобом
+/// </summary>
+public class FlyMoneyScript : MonoBehaviour
+{
+    SpriteRenderer moneyColor; 
+    Vector3 endPoint;
+    float rastX;
+    float rastY;
+    float deltaColor = 1.0f;
+    float deltaX = 0.2f;
+    float deltaY = 0.2f;
+    float showSpeed = 0.02f;
+    string status = "up";
+    int money;
+    MoneyCounterScript moneyText;
+
+    void Start()
+    {
+        moneyColor = GetComponent<SpriteRenderer>();
+        endPoint = GameObject.Find("FlyMoneyGUI").transform.position;
+        moneyText = GameObject.Find("MoneyCounter").GetComponent<MoneyCounterScript>();
+    }
+
+    /// <summary>
+    /// The timing counts FixedUpdate steps: ten steps rising, ten waiting, then forty steps in
+    /// flight.
+    /// </summary>
+    void FixedUpdate()
+    {
+        //Если монета только что появилась
+        if (status == "up")
+        {
+            //Меняем ее размер
+            gameObject.transform.localScale = new Vector3(gameObject.transform.localScale.x+showSpeed,
+                gameObject.transform.localScale.y + showSpeed, 1);
+            //И передвигаем ее в верх
+            transform.position = new Vector3(transform.position.x, transform.position.y + 0.05f, transform.position.z);
+
+            //Через заданный период времени вычисляем расстояние до основной корзины хранения монет
+            deltaColor -= 0.1f;
+            if (deltaColor < 0)
+            {
+                deltaColor = 1.0f;
+                status = "delay";
+
+                rastX = Mathf.Abs(endPoint.x - transform.position.x);
+                rastY = Mathf.Abs(endPoint.y - transform.position.y);
+
+                // Moving 2.5% of the distance on each of the 40 flight steps covers the full
+                // distance to the coin bar.
+                deltaX = rastX * 0.025f;
+                deltaY = rastY * 0.025f;
+
+                if (endPoint.x < transform.position.x)
+                {
+                    deltaX *= -1;
+                }
+                if (endPoint.y < transform.position.y)
+                {
+                    deltaY *= -1;
+                }
+            }
+        }
+        else if (status == "delay")
+        {
+            gameObject.transform.localScale = new Vector3(gameObject.transform.localScale.x + showSpeed,
+                            gameObject.transform.localScale.y + showSpeed, 1);
+
+            deltaColor -= 0.1f;
+            if (deltaColor < 0)
+            {
+                deltaColor = 1.0f;
+                status = "none";
+            }
+        }
+        else
+        {
+            // Alpha drops only 0.04 over the whole flight, so the coin stays almost fully visible
+            // until it is destroyed.
+            moneyColor.color = new Color(1, 1, 1, moneyColor.color.a-0.001f);
+            deltaColor -= 0.025f;
+            transform.position = new Vector3(transform.position.x + deltaX, transform.position.y + deltaY, transform.position.z);
+            if (deltaColor < 0)
+            {
+                // Money is added only when the flight ends, so destroying the coin earlier loses
+                // the amount.
+                GlobalGameSettings.SharedInstance.levelMoney += money;
+                moneyText.setScore(money);
+                Destroy(gameObject);
+            }
+        }
+    }
+
+    //Устанавливает сумма монет, учитывая коэффициенты увеличения
+    public void setMoney(int amount)
+    {
+        // Both bonuses are taken from the base amount, not compounded; for example 100 with a
+        // coefficient of 0.5 on each gives 200.
+        float tmpAmount = (float)amount;
+        money = amount;
+
+        if (GlobalGameSettings.SharedInstance.checkTrophyInSlots(12) == true )
+        {
+            money += Mathf.RoundToInt(tmpAmount * GlobalGameSettings.SharedInstance.goldBarCoef);
+        }
+
+        if (GlobalGameSettings.SharedInstance.skin9LupenMoreMoney == true)
+        {
+            money += Mathf.RoundToInt(tmpAmount * GlobalGameSettings.SharedInstance.moreMoneyCoef);
+        }
+    }
+
+    //конвертирует монетки в строку для вывода в интерфейс
+    string ConvertMoneyToString()
+    {
+        int currentMoney = GlobalGameSettings.SharedInstance.levelMoney;
+        string resultStr = string.Empty;
+        int ModCount;
+        int ModCount2;
+        int ModCount3;
+        // Splits the value into four digits, for example 1205 becomes "1205"; values of 10000 and
+        // up produce more than four characters.
+        int val1 = currentMoney / 1000;
+        ModCount3 = (currentMoney - (val1 * 1000)) / 100;
+        ModCount2 = (currentMoney - ((val1 * 1000)+(ModCount3*100))) / 10;
+        ModCount = currentMoney - ((val1 * 1000) + (ModCount3 * 100) + (ModCount2 * 10));
+
+        if (val1 > 0)
+        {
+            resultStr += val1;
+        }
+        else
+        {
+            resultStr += "0";
+        }
+
+        if (ModCount3>0)
+            {
+            resultStr += ModCount3;
+            }
+            else
+            {
+            resultStr += "0";
+            }
+
+        if (ModCount2>0)
+        {
+            resultStr += ModCount2;
+        }
+        else
+        {
+            resultStr += "0";
+        }
+
+        if (ModCount > 0)
+        {
+            resultStr += ModCount;
+        }
+        else
+        {
+            resultStr += "0";
+        }
+
+        return resultStr;
+    }
+}
