@@ -78,7 +78,7 @@ public class BobRoomInputManagerScript : MonoBehaviour {
 	private Transform 							takeMoneyButton;
 	private Transform 							newCostumeWindow;
 
-	string url = "http://timestamp.example/utility/timestamp.php";
+	public string url = "http://timestamp.example/utility/timestamp.php";
 	private WWW 								www;
 
 	// Use this for initialization

@@ -25,9 +25,9 @@ public class DictorSpeakingControlScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-    	// Once this reaches zero, the check below stays true on later frames.
     	commonTimer -= Time.deltaTime;
     	if (commonTimer <= 0) {
+    		commonTimer = Mathf.Infinity;
     		GameObject scoresPrefab = Instantiate(Resources.Load("TVScore"), new Vector3(-0.3f,1.3f,0), transform.rotation) as GameObject;
     		Destroy(tvBack);
     	}

@@ -143,6 +143,8 @@ public class GadgetsShopScript : MonoBehaviour
 		buyGadget2Button = GameObject.Find("buyGadget2");
 		buyGadget3Button = GameObject.Find("buyGadget3");
 		buyGadget4Button = GameObject.Find("buyGadget4");
+		buyGadget5Button = GameObject.Find("buyGadget5");
+		buyGadget6Button = GameObject.Find("buyGadget6");
 				
 		gadgetPriceText1 = GameObject.Find("gadgetPriceText1").GetComponent<Text>();
 		gadgetPriceText2 = GameObject.Find("gadgetPriceText2").GetComponent<Text>();

@@ -113,9 +113,7 @@ public class LevelAlertScript : MonoBehaviour
         progressLine.color = new Color(1, 1, 1, 1);
         if (GlobalGameSettings.SharedInstance.skin8LoganAlertDoorSpeed)
         {
-            // The increase compounds: each call multiplies the current showSpeed again, so
-            // repeated starts make the bar faster each time until the setting is off.
-            showSpeed += showSpeed * GlobalGameSettings.SharedInstance.alertDoorSpeedCoef;
+            showSpeed = 0.4f + 0.4f * GlobalGameSettings.SharedInstance.alertDoorSpeedCoef;
         }
         else
         {

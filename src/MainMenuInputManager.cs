@@ -24,7 +24,7 @@ public class MainMenuInputManager : MonoBehaviour {
     private SpriteRenderer franceComix;
     private Text LoadingText;
     private Transform menuPlayButton;
-    string url = "http://timestamp-service.example/utility/timestamp.php";
+    public string url = "http://timestamp-service.example/utility/timestamp.php";
     WWW www;
 
     void Start() {

@@ -274,12 +274,12 @@ public class MummyScript : MonoBehaviour {
 
         // Walls are matched by object name. The side is judged from the wall's centre relative to
         // the mummy.
-        if (collision.gameObject.name == "Wall" && collision.gameObject.transform.position.x < transform.position.x) {
+        if (collision.gameObject.name == "wall" && collision.gameObject.transform.position.x < transform.position.x) {
             wallLeft = true;
             stopWalk();
         }
 
-        if (collision.gameObject.name == "Wall" && collision.gameObject.transform.position.x > transform.position.x) {
+        if (collision.gameObject.name == "wall" && collision.gameObject.transform.position.x > transform.position.x) {
             wallRight = true;
             stopWalk();
         }
@@ -287,11 +287,11 @@ public class MummyScript : MonoBehaviour {
 
     void OnCollisionExit2D(Collision2D collision) {
 
-        if (collision.gameObject.name == "Wall" && collision.gameObject.transform.position.x < transform.position.x) {
+        if (collision.gameObject.name == "wall" && collision.gameObject.transform.position.x < transform.position.x) {
             wallLeft = false;
         }
 
-        if (collision.gameObject.name == "Wall" && collision.gameObject.transform.position.x > transform.position.x) {
+        if (collision.gameObject.name == "wall" && collision.gameObject.transform.position.x > transform.position.x) {
             wallRight = false;
         }
     }

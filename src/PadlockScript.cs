@@ -171,10 +171,7 @@ public class PadlockScript : MonoBehaviour
                 if (holeTimer <= 0)
                 {
                     signHoleX = signHoleX * (-1);
-                    // Here only skin5PadlocksEasy counts; the trophy check used in Start is not
-                    // repeated, so a trophy-only easy start falls back to normal timing after the
-                    // first reversal.
-                    if (GlobalGameSettings.SharedInstance.skin5PadlocksEasy == true)
+                    if (GlobalGameSettings.SharedInstance.skin5PadlocksEasy == true || GlobalGameSettings.SharedInstance.checkTrophyInSlots(4))
                     {
                         holeTimer = holeStopTime + (holeStopTime + GlobalGameSettings.SharedInstance.lockholeDirectionChangeCoef);
                         lockholeSpeed = Random.Range(0.005f, GlobalGameSettings.SharedInstance.lockholeSpeedCoef);

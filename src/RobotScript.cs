@@ -187,9 +187,9 @@ public class RobotScript : MonoBehaviour {
             currentAction = "backFromYellow";
 
             // The step is spread over the frames expected in warningStopTime at the current frame
-            // time. For example, a mask at 1.0 with 60 fps and 1.2 seconds gives 0.52 / 72 ≈
-            // 0.0072 per frame.
-            warningMaskSpeed = Mathf.Abs(0.48f - warningMask.localPosition.y) / (warningStopTime / Time.deltaTime);
+            // time. For example, a mask at 1.0 with 60 fps and 1.2 seconds gives 0.3 / 72 ≈
+            // 0.0042 per frame.
+            warningMaskSpeed = Mathf.Abs(0.7f - warningMask.localPosition.y) / (warningStopTime / Time.deltaTime);
         }
     }
 

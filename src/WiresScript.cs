@@ -660,7 +660,7 @@ public class WiresScript : MonoBehaviour {
 				return false;
 			}
 			if (curDir == 3) {
-				if(circleCount > 1 || cx == 3 || cy == 5) {
+				if(circleCount > 1 || cx == 3 || cx == 5) {
 					return false;
 				}
 			}
