@@ -159,6 +159,7 @@ public class BobScript : MonoBehaviour {
 	void Start () {
 		collected_stash = 0;
 		collected_stash_beforeAlert = 0;
+		GlobalGameSettings.SharedInstance.hidden_stash = GameObject.FindGameObjectsWithTag ("Money").Length;
 		currentAction = "bobStay";
 		lastDirection = "left";
 		cross = GameObject.Find ("Cross").transform;

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -29,8 +31,16 @@ static class Host {
 		return go;
 	}
 
+	/// <summary>Adds the component with blank art in its empty inspector fields: each Sprite, AudioClip (named after
+	/// the field) and List of Sprites (30 blanks).</summary>
 	public static GameObject With<T>(this GameObject go) where T : Component, new() {
-		go.AddComponent<T>();
+		T c = go.AddComponent<T>();
+		foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public)) {
+			if (f.FieldType == typeof(Sprite) && f.GetValue(c) == null) f.SetValue(c, new Sprite { name = f.Name });
+			if (f.FieldType == typeof(AudioClip) && f.GetValue(c) == null) f.SetValue(c, new AudioClip { name = f.Name });
+			if (f.GetValue(c) is List<Sprite> list && list.Count == 0)
+				for (int i = 0; i < 30; i++) list.Add(new Sprite { name = f.Name + i });
+		}
 		return go;
 	}
 

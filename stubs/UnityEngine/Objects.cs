@@ -78,6 +78,13 @@ namespace UnityEngine {
 			return null;
 		}
 
+		public static GameObject[] FindGameObjectsWithTag(string tag) {
+			List<GameObject> found = new List<GameObject>();
+			foreach (GameObject go in Engine.objects)
+				if (go.tag == tag && !go.destroyed && go.activeInHierarchy) found.Add(go);
+			return found.ToArray();
+		}
+
 		internal IEnumerable<GameObject> SelfAndDescendants() {
 			yield return this;
 			foreach (Transform child in transform.children)
