@@ -14,9 +14,8 @@ public class MissingClassesTests {
 		Host.Prefab("WireBlock", cell);
 		foreach (string name in new[] { "nippers", "wireGreen", "wireBlue", "wireOrange", "wireSignalEnd1", "wireSignalEnd2", "wireSignalEnd3" })
 			Host.Make(name).With<SpriteRenderer>();
-		GameObject timer = Host.Make("wiresTimer").With<AlarmCounterScript>();
 		WiresScript wires = Host.Make("Wires").With<AudioSource>().AddComponent<WiresScript>();
-		wires.wiresTimer = timer;
+		wires.wiresTimer = Host.Make("wiresTimer");
 
 		Host.Step();
 

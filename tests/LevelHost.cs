@@ -1,0 +1,62 @@
+using Spine.Unity;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Builds what a level scene holds around the hero, by the names the level's scripts look up: the hero, the level's
+/// input object, the target, the alarm door, the detective, the doors, the counters and the overlays.
+/// </summary>
+static class LevelHost {
+	static GameObject Sprites(params string[] names) {
+		GameObject last = null;
+		foreach (string name in names) last = Host.Make(name).With<SpriteRenderer>();
+		return last;
+	}
+
+	static GameObject Skeleton(string name, float x = 0, float y = 0, string tag = null) {
+		return Host.Make(name, x, y, tag).With<SkeletonAnimation>().With<MeshRenderer>();
+	}
+
+	/// <summary>The level's objects with the hero at (x, 0), out of the start door already; returns the hero.</summary>
+	public static BobScript Build(string scene, float x = 0) {
+		Host.Begin(scene);
+		Host.Camera();
+		Host.Make("topBar").With<AudioSource>().With<SoundsCollectionsScript>();
+		Host.Make("LevelObjects").With<AudioSource>().With<ScreensInput>();
+		Host.Make("Cross", 0, -20).With<SpriteRenderer>().With<CrossScript>();
+		Host.Make("bobInLift"); Host.Make("bobShadow");
+		Host.Make("BobIcons").With<SpriteRenderer>().With<BobIconsScript>();
+		Sprites("GadgetTarget1", "GadgetTarget2", "GadgetTarget3", "GadgetTarget4", "progressLine", "progressBack");
+		Host.Make("levelTarget", 30, 0).With<LevelTargetScript>().GetComponent<LevelTargetScript>().progressMask = Host.Make("progressMask").transform;
+		Sprites("aprogressLine", "aprogressBack");
+		Host.Make("Grates");
+		Host.Make("alertDoor", 40, 0).With<SpriteRenderer>().With<LevelAlertScript>();
+		Sprites("adc1", "adc2", "adc3", "adc4", "dots", "alarmBar", "wdc1", "wdc2", "wdc3", "wdc4");
+		Host.Make("AlarmDigits");
+		Host.Make("alarmTimerBack").With<SpriteRenderer>().With<AudioSource>().With<AlarmCounterScript>().GetComponent<AlarmCounterScript>().isAlertBar = true;
+		Host.Make("detectiveShadow");
+		DetectiveScript detective = Skeleton("Detective", 50, 0).With<Rigidbody2D>().With<AudioSource>().With<DetectiveScript>().GetComponent<DetectiveScript>();
+		detective.hideStopTime = 10;
+		detective.sensor = Host.Make("detectiveSensor", 50, 0).Box(6, 1, true).With<EnemiesSensorScript>().Under(detective.gameObject).GetComponent<EnemiesSensorScript>();
+		detective.warningSprite = Skeleton("detectiveWarning").GetComponent<MeshRenderer>();
+		detective.alertSprite = Skeleton("detectiveAlert").GetComponent<MeshRenderer>();
+		Skeleton("ShockerLine"); Host.Make("ShockerMask");
+		Skeleton("RewindNoise");
+		Sprites("RewindScreen");
+		Host.Make("MakeScreenShot").With<ScreenCapture>();
+		Sprites("gadgetSlot1", "gadgetSlot2", "gadgetSlot3", "tip1", "tip2", "tip3", "gameGadgetSlot2", "gameGadgetSlot3");
+		Host.Make("GadgetSlots").With<IngameGadgetTopScript>();
+		Host.Make("TimeCounter").With<Text>().With<TimeCounterScript>();
+		Sprites("mdc1", "mdc2", "mdc3", "mdc4", "mdc5", "mdc6");
+		Host.Make("MoneyCounter").With<MoneyCounterScript>();
+		Host.Make("FlyMoneyGUI", -5, 4);
+		Host.Make("wellDone").With<SpriteRenderer>().With<WellDoneScript>();
+		Host.Make("TipsMachine").With<SpriteRenderer>().With<TipsMachineScript>();
+		Sprites("exitTarget1", "exitTarget2", "exitTarget3", "exitTarget4");
+		Host.Make("endDoor", 60, 0).With<ExitDoorScript>().GetComponent<ExitDoorScript>().doorType = "exit";
+		GameObject hero = Skeleton("BobHero", x).With<Rigidbody2D>().With<AudioSource>().With<ChangeSkeletonElements>().Box(0.4f, 1);
+		BobScript bob = hero.With<BobScript>().GetComponent<BobScript>();
+		bob.noStartDoor = true;
+		return bob;
+	}
+}
