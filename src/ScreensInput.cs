@@ -44,10 +44,12 @@ public class ScreensInput : MonoBehaviour {
 			gameoverTimer -= Time.deltaTime;
 			if (gameoverTimer <= 0) {
 				gameoverTimer = gameoverDelay;
-				// Once the alarm was raised, the level goes back to the alarm door; gameover is
-				// cleared first, or BobScript catches Bob again when the rewind ends.
+				// Once the alarm was raised, the level goes back to the alarm door, which the rewind
+				// closes again; gameover is cleared first, or BobScript catches Bob again when the
+				// rewind ends.
 				if (GlobalGameSettings.SharedInstance.levelAlertDoorIsOpen) {
 					GlobalGameSettings.SharedInstance.gameover = false;
+					GlobalGameSettings.SharedInstance.levelAlertDoorIsOpen = false;
 					bob.startRewind ();
 				} else {
 					bob.restoreUsedGadgets ();
@@ -65,7 +67,6 @@ public class ScreensInput : MonoBehaviour {
 			string hitName = hit.collider != null ? hit.collider.name : "";
 			if (hitName == "pauseButton") {
 				gamePaused = !gamePaused;
-				Time.timeScale = gamePaused ? 0 : 1;
 			} else if (GlobalGameSettings.SharedInstance.mobileControl && !gamePaused) {
 				if (hitName == "mobileUp") {
 					bob.upKey = true;
