@@ -510,19 +510,19 @@ public class BobScript : MonoBehaviour {
 			
 				// Выбираем гаджет с гаджет-панели
 				if (Input.GetKeyDown (KeyCode.Alpha1)) {
-					if (currentAction == "bobStay" || currentAction == "bobInShadow") {
+					if (currentAction == "bobStay" || currentAction == "bobInShadow" || currentAction == "umbrella" && GlobalGameSettings.SharedInstance.gadgetSlots[0] == 6) {
 						useGadgetInSlot (0);
 					}
 				}
 				
 				if (Input.GetKeyDown (KeyCode.Alpha2)) {
-					if (currentAction == "bobStay" || currentAction == "bobInShadow") {
+					if (currentAction == "bobStay" || currentAction == "bobInShadow" || currentAction == "umbrella" && GlobalGameSettings.SharedInstance.gadgetSlots[1] == 6) {
 						useGadgetInSlot(1);
 					}
 				}
 				
 				if (Input.GetKeyDown (KeyCode.Alpha3)) {
-					if (currentAction == "bobStay" || currentAction == "bobInShadow") {
+					if (currentAction == "bobStay" || currentAction == "bobInShadow" || currentAction == "umbrella" && GlobalGameSettings.SharedInstance.gadgetSlots[2] == 6) {
 						useGadgetInSlot(2);
 					}
 				}			

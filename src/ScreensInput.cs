@@ -72,8 +72,9 @@ public class ScreensInput : MonoBehaviour {
 					bob.upKey = true;
 				} else if (hitName.StartsWith ("gameGadgetSlot")) {
 					// Slots gameGadgetSlot1..3 are gadgetSlots[0..2], as keys 1..3 in BobScript.
-					if (bob.currentAction == "bobStay" || bob.currentAction == "bobInShadow") {
-						bob.useGadgetInSlot (int.Parse (hitName.Substring (14)) - 1);
+					int slot = int.Parse (hitName.Substring (14)) - 1;
+					if (bob.currentAction == "bobStay" || bob.currentAction == "bobInShadow" || bob.currentAction == "umbrella" && GlobalGameSettings.SharedInstance.gadgetSlots[slot] == 6) {
+						bob.useGadgetInSlot (slot);
 					}
 				} else if (!bob.isBusy) {
 					cross.showCross (inputPos);

@@ -1,3 +1,4 @@
+using System.Reflection;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
@@ -58,5 +59,24 @@ static class LevelHost {
 		BobScript bob = hero.With<BobScript>().GetComponent<BobScript>();
 		bob.noStartDoor = true;
 		return bob;
+	}
+
+	/// <summary>An enemy at (x, 0): a Spine body with a trigger box, tagged Enemies, with script T; its sensor (a trigger
+	/// w wide) and each renderer or transform T leaves empty (warning, alert, sleep marks) are children.</summary>
+	public static T Enemy<T>(string name, float x, float w) where T : MonoBehaviour, new() {
+		GameObject go = Skeleton(name, x, 0, "Enemies").With<Rigidbody2D>().With<AudioSource>().Box(0.4f, 1, true).With<T>();
+		T enemy = go.GetComponent<T>();
+		foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public)) {
+			Component part = null;
+			if (f.FieldType == typeof(EnemiesSensorScript)) part = Host.Make(name + "Sensor", x).Box(w, 1, true).With<EnemiesSensorScript>().GetComponent<EnemiesSensorScript>();
+			if (f.FieldType == typeof(MeshRenderer)) part = Skeleton(f.Name).GetComponent<MeshRenderer>();
+			if (f.FieldType == typeof(SkeletonAnimation)) part = Skeleton(f.Name).GetComponent<SkeletonAnimation>();
+			if (f.FieldType == typeof(SpriteRenderer)) part = Sprites(f.Name).GetComponent<SpriteRenderer>();
+			if (f.FieldType == typeof(Transform)) part = Host.Make(f.Name).transform;
+			if (part == null) continue;
+			part.gameObject.Under(go);
+			f.SetValue(enemy, part);
+		}
+		return enemy;
 	}
 }
