@@ -20,24 +20,23 @@ namespace UnityEngine {
 		Keypad0, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9
 	}
 
-	// What the host sets is seen on the next frame: a press is "down" for one frame, held until released, "up" for one frame.
+	// What the host sets is seen on the next frame: a press is "down" for one frame, a release "up" for one frame.
 	public static class Input {
-		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		static int mouse; // 1 down this frame, 2 up next frame
 		public static Vector3 mousePosition { get; set; }
 		public static bool anyKeyDown { get { return down.Count > 0 || mouse == 1; } }
-		public static bool GetKey(KeyCode k) { return held.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
 		public static bool GetKeyUp(KeyCode k) { return up.Contains(k); }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouse == 1; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mouse == 2; }
 
 		public static void Click() { mouse = 1; }
-		public static void PressKey(KeyCode k) { held.Add(k); down.Add(k); }
-		public static void ReleaseKey(KeyCode k) { held.Remove(k); up.Add(k); }
+		public static void PressKey(KeyCode k) { down.Add(k); }
+		public static void ReleaseKey(KeyCode k) { up.Add(k); }
 
 		internal static void EndFrame() { down.Clear(); up.Clear(); mouse = mouse == 1 ? 2 : 0; }
-		internal static void Clear() { held.Clear(); EndFrame(); mouse = 0; mousePosition = new Vector3(0, 0, 0); }
+		internal static void Clear() { EndFrame(); mouse = 0; mousePosition = new Vector3(0, 0, 0); }
 	}
 
 	public class AsyncOperation : YieldInstruction { }
@@ -90,8 +89,6 @@ namespace UnityEngine {
 		public static string GetString(string key, string defaultValue = "") {
 			return Values().TryGetValue(key, out string v) ? v : defaultValue;
 		}
-		public static bool HasKey(string key) { return Values().ContainsKey(key); }
-		public static void DeleteAll() { Values().Clear(); Save(); }
 		public static void Save() {
 			List<string> lines = new List<string>();
 			foreach (var pair in Values()) lines.Add(pair.Key + "\t" + pair.Value);
@@ -153,9 +150,8 @@ namespace UnityEngine {
 	public sealed class AudioSource : Behaviour {
 		public AudioClip clip;
 		public bool loop;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 		public void PlayOneShot(AudioClip clip) { }
 	}
 
@@ -164,9 +160,7 @@ namespace UnityEngine {
 	}
 
 	public class Animator : Behaviour {
-		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
+		public void SetBool(string name, bool value) { }
 	}
 
 	public sealed class WaitForSeconds : YieldInstruction {

@@ -8,7 +8,6 @@ namespace UnityEngine {
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-		public override string ToString() { return "(" + x.ToString("F2") + ", " + y.ToString("F2") + ")"; }
 	}
 
 	public struct Vector3 {
@@ -37,7 +36,6 @@ namespace UnityEngine {
 	// Rotation about z only, the one axis the scripts turn things on.
 	public struct Quaternion {
 		public float x, y, z, w;
-		public static Quaternion identity { get { return AboutZ(0); } }
 		internal static Quaternion AboutZ(float degrees) {
 			double half = degrees * Mathf.Deg2Rad / 2;
 			return new Quaternion { z = (float)Math.Sin(half), w = (float)Math.Cos(half) };
