@@ -174,14 +174,13 @@ namespace UnityEngine {
 		public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
 
 		float WorldAngle { get { return _angle + (_parent == null ? 0 : _parent.WorldAngle); } }
-		Vector3 LossyScale {
+		internal Vector3 lossyScale {
 			get {
 				if (_parent == null) return _localScale;
-				Vector3 p = _parent.LossyScale;
+				Vector3 p = _parent.lossyScale;
 				return new Vector3(p.x * _localScale.x, p.y * _localScale.y, p.z * _localScale.z);
 			}
 		}
-		internal Vector3 lossyScale { get { return LossyScale; } }
 
 		public Vector3 position {
 			get { return _parent == null ? _localPosition : _parent.TransformPoint(_localPosition); }
@@ -199,10 +198,10 @@ namespace UnityEngine {
 		public Transform parent {
 			get { return _parent; }
 			set {
-				Vector3 pos = position, scale = LossyScale;
+				Vector3 pos = position, scale = lossyScale;
 				float angle = WorldAngle;
 				SetParentLocal(value);
-				Vector3 ps = value == null ? new Vector3(1, 1, 1) : value.LossyScale;
+				Vector3 ps = value == null ? new Vector3(1, 1, 1) : value.lossyScale;
 				_localScale = new Vector3(scale.x / ps.x, scale.y / ps.y, scale.z / ps.z);
 				_angle = angle - (value == null ? 0 : value.WorldAngle);
 				position = pos;
@@ -218,14 +217,14 @@ namespace UnityEngine {
 		internal void CopyLocal(Transform t) { _localPosition = t._localPosition; _localScale = t._localScale; _angle = t._angle; }
 
 		Vector3 TransformPoint(Vector3 p) {
-			Vector3 s = LossyScale;
+			Vector3 s = lossyScale;
 			float a = WorldAngle * Mathf.Deg2Rad, x = p.x * s.x, y = p.y * s.y;
 			Vector3 o = position;
 			return new Vector3(o.x + x * (float)Math.Cos(a) - y * (float)Math.Sin(a), o.y + x * (float)Math.Sin(a) + y * (float)Math.Cos(a), o.z + p.z * s.z);
 		}
 
 		Vector3 InverseTransformPoint(Vector3 w) {
-			Vector3 s = LossyScale, o = position;
+			Vector3 s = lossyScale, o = position;
 			float a = -WorldAngle * Mathf.Deg2Rad, x = w.x - o.x, y = w.y - o.y;
 			return new Vector3((x * (float)Math.Cos(a) - y * (float)Math.Sin(a)) / s.x, (x * (float)Math.Sin(a) + y * (float)Math.Cos(a)) / s.y, (w.z - o.z) / s.z);
 		}
