@@ -5,7 +5,7 @@ using Xunit;
 public class EnemyTests {
 	static string Anim(Component c) { return c.GetComponent<SkeletonAnimation>().AnimationName; }
 
-	static EnemyScript Guard(float x, string direction) {
+	internal static EnemyScript Guard(float x, string direction) {
 		EnemyScript guard = LevelHost.Enemy<EnemyScript>("Guard", x, 3);
 		guard.enemyType = EnemyScript.ComponentType.Security;
 		guard.direction = direction;

@@ -106,15 +106,20 @@ public class LevelTests {
 	}
 
 	[Fact]
-	public void StandingStillInAShadowHidesTheHeroAndWalkingLeavesIt() {
+	public void StandingStillInAShadowHidesTheHeroFromAGuardAndWalkingLeavesIt() {
 		BobScript bob = LevelHost.Build("France1");
 		Trigger("shadow1", 0, 0, "Shadows");
+		EnemiesSensorScript sensor = EnemyTests.Guard(1.5f, "left").sensor;
 		MeshRenderer look = bob.GetComponent<MeshRenderer>();
 		Host.Step(30);
 		Assert.True(bob.bobInShadow);
 		Assert.Equal("bobInShadow", bob.currentAction);
 		Assert.Equal("enemies", look.sortingLayerName);
 		Assert.False(bob.GetComponent<Rigidbody2D>().simulated);
+		Assert.False(sensor.bobHere);
+		Assert.True(sensor.bobHereForDetective);
+		Host.Step(120);
+		Assert.False(GlobalGameSettings.SharedInstance.gameover);
 		Host.Key(KeyCode.RightArrow, 40);
 		Assert.False(bob.bobInShadow);
 		Assert.Equal("hero", look.sortingLayerName);

@@ -54,13 +54,13 @@ namespace UnityEngine {
 	}
 
 	public static class Physics2D {
-		// Enabled colliders on active objects of the scene whose body, if any, is simulated.
-		internal static List<Collider2D> Colliders() {
+		// Enabled colliders on active objects of the scene whose body, if any, is simulated (or any body, for contacts).
+		internal static List<Collider2D> Colliders(bool unsimulated = false) {
 			List<Collider2D> list = new List<Collider2D>();
 			foreach (GameObject go in Engine.objects) {
 				if (go.destroyed || !go.activeInHierarchy) continue;
 				Rigidbody2D body = go.GetComponent<Rigidbody2D>();
-				if (body != null && !body.simulated) continue;
+				if (body != null && !body.simulated && !unsimulated) continue;
 				foreach (Component c in go.components) if (c is Collider2D col && col.enabled) list.Add(col);
 			}
 			return list;
