@@ -207,8 +207,8 @@ public AudioClip fileSetSound;
             qElements = 3;
         }
 
-        // With this trophy one file fewer is shown, so France13 drops to 2 and the reminder slot
-        // range below becomes empty.
+        // With this trophy one file fewer is shown, so France13 drops to 2 and the reminder goes
+        // on the last file.
         if (GlobalGameSettings.SharedInstance.checkTrophyInSlots(SlotTrophyType.FictionalVirus))
         {
             qElements--;
@@ -329,9 +329,9 @@ public AudioClip fileSetSound;
 
         //публикуем файл reminder.txt в случайном месте
 		ind = Random.Range (2,qElem);
-        // The clamp keeps the index within the nine elementText objects.
-        if (ind > 8)
-            ind = 8;
+        // The clamp keeps the index within the files shown.
+        if (ind > qElem - 1)
+            ind = qElem - 1;
 		GameObject.Find("elementText"+(ind+1)).GetComponent<Text>().text="reminder.txt";
 		// Picture index 3 marks the reminder entry; sortElements shows the code digits only for
 		// this index.

@@ -80,9 +80,13 @@ public class PuzzleTests {
 		Assert.Empty(Engine.errors);
 	}
 
-	[Fact]
-	public void ComputerShowsTheDoorCodeWhenTheReminderIsSelected() {
-		LevelHost.Build("France1");
+	// France13 shows 3 files, one fewer with the virus trophy on show: the reminder is then the last of 2.
+	[Theory]
+	[InlineData("France1", -1, 3)]
+	[InlineData("France13", (int)SlotTrophyType.FictionalVirus, 2)]
+	public void ComputerShowsTheDoorCodeWhenTheReminderIsSelected(string scene, int trophyOnShow, int firstReminderPlace) {
+		LevelHost.Build(scene);
+		GlobalGameSettings.SharedInstance.trophySlots[1] = trophyOnShow;
 		DoorScript door = Door("Doors");
 		Host.Make("computer1", 0, 0, "Computers").Box(1, 1, true).AddComponent<PaperScript>().doorName = "door1";
 		GameObject prefab = Screen("Computer", "ComputerCanvas", "MonitorSelector", "MonitorPicture", "code1", "code2", "code3", "code4").With<ComputerScript>();
@@ -93,7 +97,7 @@ public class PuzzleTests {
 		Up();
 		int reminder = 1;
 		while (GameObject.Find("elementText" + reminder).GetComponent<Text>().text != "reminder.txt") reminder++;
-		Assert.True(reminder >= 3);
+		Assert.True(reminder >= firstReminderPlace);
 		for (int i = 1; i < reminder; i++) Host.Key(KeyCode.DownArrow);
 		Assert.Equal("monitorPictures3", GameObject.Find("MonitorPicture").GetComponent<SpriteRenderer>().sprite.name);
 		string code = door.getDoorCode();
