@@ -392,13 +392,15 @@ public class BobScript : MonoBehaviour {
 							if (thisEventTags[i] == "Enemies") {
 								thisEvent[i].GetComponent<EnemyScript>().resurrectEnemy();
 							}
-							// The trophy object is reactivated and retagged, and the flying trophy
-							// created in gotTarget, which is named FlyTrophy, is removed.
+							// The trophy object is reactivated and retagged, the flying trophy
+							// created in gotTarget, which is named FlyTrophy, is removed, and the
+							// exit that gotTarget opened no longer ends the level.
 							if (thisEventTags[i] == "Targets") {
 								thisEvent[i].SetActive(true);
 								thisEvent[i].tag = thisEventTags[i];
 								thisEvent[i].GetComponent<LevelTargetScript>().backTimer();
 								Destroy(GameObject.Find("FlyTrophy"));
+								GameObject.Find("endDoor").tag = "Untagged";
 							}
 						}
 						// Bob always returns to the first recorded position, whatever the later
@@ -2372,6 +2374,10 @@ public class BobScript : MonoBehaviour {
 		
 		
 		if (GlobalGameSettings.SharedInstance.gadgetSlots[slotNumber] == 5) {
+					usedGadgetSlot[slotNumber] = 5;
+					if (recOn) {
+						usedGadgetSlotRecon[slotNumber] = 5;
+					}
 					playerAnim.timeScale = 1f;
 					currentAction = "shocker2";
 					playerAnim.AnimationName = "anim_attack_shocker2";
@@ -2401,6 +2407,10 @@ public class BobScript : MonoBehaviour {
 			}
 			
 			if (currentAction == "umbrella") {
+				usedGadgetSlot[slotNumber] = 6;
+				if (recOn) {
+					usedGadgetSlotRecon[slotNumber] = 6;
+				}
 				isBusy = true;
 				currentAction = "umbrella_out";
 				playerAnim.AnimationName = "anim_umbrella_out";

@@ -36,7 +36,7 @@ public class RemoveDetectivePoint : MonoBehaviour {
 
         if (removeType == "codepanel")
         {
-            bob.writeEventForRewind(gameobjectName, "CodePanels");
+            bob.writeEventForRewind(gameobjectName, "HackerDoors");
             GameObject.Find(gameobjectName).GetComponent<DoorScript>().openDoor();
         }
     }

@@ -17,7 +17,6 @@ public class ScreensInput : MonoBehaviour {
 	public AudioClip gameMusic;
 	public AudioClip alarmMusic;
 	public AudioClip rewindMusic;
-	private AudioClip originalMusic;
 	private AudioSource music;
 
 	// Seconds of the busted animation and sound before the rewind or the fail scene.
@@ -46,8 +45,8 @@ public class ScreensInput : MonoBehaviour {
 				gameoverTimer = gameoverDelay;
 				// Once the alarm was raised, the level goes back to the alarm door, which the rewind
 				// closes again; gameover is cleared first, or BobScript catches Bob again when the
-				// rewind ends.
-				if (GlobalGameSettings.SharedInstance.levelAlertDoorIsOpen) {
+				// rewind ends. BobScript removes RewindScreen after the first rewind: one a level.
+				if (GlobalGameSettings.SharedInstance.levelAlertDoorIsOpen && GameObject.Find ("RewindScreen") != null) {
 					GlobalGameSettings.SharedInstance.gameover = false;
 					GlobalGameSettings.SharedInstance.levelAlertDoorIsOpen = false;
 					bob.startRewind ();
@@ -88,12 +87,12 @@ public class ScreensInput : MonoBehaviour {
 	}
 
 	public void SetRewindMusic () {
-		originalMusic = music.clip;
 		PlayMusic (rewindMusic);
 	}
 
+	// The rewind puts the level back to before the alarm, so its game music plays again.
 	public void ReturnOriginalMusic () {
-		PlayMusic (originalMusic);
+		PlayMusic (gameMusic);
 	}
 
 	void PlayMusic (AudioClip clip) {

@@ -125,25 +125,35 @@ public class EnemyTests {
 	}
 
 	[Fact]
-	public void GadgetBarShowsTheSlotsAndTwoUsedGadgetsEmptyThem() {
+	public void GadgetBarShowsTheSlotsAndTwoUsedGadgetsEmptyThemUntilTheRewindOrTheFail() {
 		BobScript bob = LevelHost.Build("France2");
 		int[] slots = GlobalGameSettings.SharedInstance.gadgetSlots = new[] { 5, 3, 6 };
+		LevelAlertScript alertDoor = LevelHost.AlarmDoor();
 		Host.Step();
 		Assert.Equal(new[] { 5, 0, 6 }, slots);
 		Assert.Equal("gadgetsSprites5", GameObject.Find("gadgetSlot1").GetComponent<SpriteRenderer>().sprite.name);
 		Assert.Equal("gadgetsSprites6", GameObject.Find("gadgetSlot3").GetComponent<SpriteRenderer>().sprite.name);
-		Host.Key(KeyCode.Alpha1);
-		Assert.Equal("anim_attack_shocker2", Anim(bob));
-		Host.Step(80);
-		Host.Key(KeyCode.Alpha3);
-		Host.Step(80);
-		Assert.Equal("anim_umbrella_idle", Anim(bob));
-		Assert.True(bob.bobInShadow);
-		Host.Key(KeyCode.Alpha3);
-		Host.Step(20);
-		Assert.Equal(new[] { 0, 0, 0 }, slots);
-		Assert.Equal("gadgetsSprites0", GameObject.Find("gadgetSlot3").GetComponent<SpriteRenderer>().sprite.name);
-		Assert.Equal("bobStay", bob.currentAction);
+		alertDoor.startProgress();
+		Host.Step(120);
+		for (int round = 0; round < 2; round++) {
+			Host.Key(KeyCode.Alpha1);
+			Assert.Equal("anim_attack_shocker2", Anim(bob));
+			Host.Step(80);
+			Host.Key(KeyCode.Alpha3);
+			Host.Step(80);
+			Assert.Equal("anim_umbrella_idle", Anim(bob));
+			Assert.True(bob.bobInShadow);
+			Host.Key(KeyCode.Alpha3);
+			Host.Step(20);
+			Assert.Equal(new[] { 0, 0, 0 }, slots);
+			Assert.Equal("gadgetsSprites0", GameObject.Find("gadgetSlot3").GetComponent<SpriteRenderer>().sprite.name);
+			Assert.Equal("bobStay", bob.currentAction);
+			// Caught: the first time after the alarm the rewind refills the used slots, the second the fail does.
+			GlobalGameSettings.SharedInstance.gameover = true;
+			Host.Step(190);
+			Assert.Equal(new[] { 5, 0, 6 }, slots);
+		}
+		Assert.Equal("LevelFail", Application.loadedLevelName);
 		Assert.Empty(Engine.errors);
 	}
 }

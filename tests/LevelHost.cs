@@ -61,6 +61,14 @@ static class LevelHost {
 		return bob;
 	}
 
+	/// <summary>The alarm door, with the stair pair alarmStair1/alarmStair2 that it opens the way to.</summary>
+	public static LevelAlertScript AlarmDoor() {
+		LevelAlertScript door = GameObject.Find("alertDoor").GetComponent<LevelAlertScript>();
+		door.stairName = "alarmStair1";
+		Host.Make("alarmStair1", 40, 0).With<StairsScript>().GetComponent<StairsScript>().exitStair = Host.Make("alarmStair2", 40, 3).transform;
+		return door;
+	}
+
 	/// <summary>An enemy at (x, 0): a Spine body with a trigger box, tagged Enemies, with script T; its sensor (a trigger
 	/// w wide) and each renderer or transform T leaves empty (warning, alert, sleep marks) are children.</summary>
 	public static T Enemy<T>(string name, float x, float w) where T : MonoBehaviour, new() {

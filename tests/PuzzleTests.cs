@@ -210,25 +210,27 @@ public class PuzzleTests {
 	}
 
 	[Fact]
-	public void DetectiveOpensAHackerDoorAndClosingItLocksTheStairsAgain() {
+	public void DetectiveOpensACodePanelDoorAfterTheAlarmAndTheRewindLocksTheStairsAgain() {
 		LevelHost.Build("France1");
-		DoorScript door = Door("HackerDoors");
-		DetectiveScript detective = GameObject.Find("Detective").Box(0.4f, 1).GetComponent<DetectiveScript>();
-		detective.hideStopTime = 0.1f;
+		DoorScript door = Door("Doors");
+		GameObject.Find("Detective").Box(0.4f, 1).GetComponent<DetectiveScript>().hideStopTime = 0.1f;
 		RemoveDetectivePoint point = Host.Make("removePoint1", 50, 0, "remove_by_detective").Box(1, 1, true).AddComponent<RemoveDetectivePoint>();
-		point.removeType = "hackerdoor";
+		point.removeType = "codepanel";
 		point.gameobjectName = "door1";
+		LevelAlertScript alertDoor = LevelHost.AlarmDoor();
 		Host.Step();
 		Assert.Matches("^[0-9]{4}$", door.getDoorCode());
 
-		detective.GetReady();
-		Host.Step(60);
+		alertDoor.startProgress();
+		Host.Step(170);
 		Assert.Equal("Untagged", door.tag);
 		Assert.Equal("Stairs", GameObject.Find("stair1").tag);
 		Assert.Equal("Stairs", GameObject.Find("stair2").tag);
 		Assert.True(door.transform.localScale.x < 1);
-		door.closeDoor();
-		Assert.Equal("HackerDoors", door.tag);
+		GlobalGameSettings.SharedInstance.gameover = true;
+		Host.Step(190);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal("Doors", door.tag);
 		Assert.Equal("Untagged", GameObject.Find("stair1").tag);
 		Assert.Equal("Untagged", GameObject.Find("stair2").tag);
 		Assert.Empty(Engine.errors);

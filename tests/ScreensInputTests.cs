@@ -7,9 +7,7 @@ public class ScreensInputTests {
 		BobScript bob = LevelHost.Build("France1");
 		ScreensInput screens = GameObject.Find("LevelObjects").GetComponent<ScreensInput>();
 		AudioSource music = screens.GetComponent<AudioSource>();
-		LevelAlertScript alertDoor = GameObject.Find("alertDoor").GetComponent<LevelAlertScript>();
-		alertDoor.stairName = "stair1";
-		Host.Make("stair1", 2, 0).With<StairsScript>().GetComponent<StairsScript>().exitStair = Host.Make("stair2", 2, 3).With<StairsScript>().transform;
+		LevelAlertScript alertDoor = LevelHost.AlarmDoor();
 		Host.Step();
 		Assert.Same(screens.gameMusic, music.clip);
 		alertDoor.startProgress();
@@ -25,6 +23,14 @@ public class ScreensInputTests {
 		Host.Step(120);
 		Assert.Equal("Untagged", money.tag);
 		Assert.Equal(50, GlobalGameSettings.SharedInstance.levelMoney);
+		GameObject target = GameObject.Find("levelTarget").Box(0.5f, 1, true), exit = GameObject.Find("endDoor");
+		target.tag = "Targets";
+		Host.Prefab("FlyTrophy", Host.Make("FlyTrophy").With<SpriteRenderer>().With<FlyTrophyScript>());
+		bob.transform.position = new Vector3(30, 0, 0);
+		Host.Step(5);
+		Host.Key(KeyCode.UpArrow, 120);
+		Host.Key(KeyCode.UpArrow, 230);
+		Assert.Equal("endLevel", exit.tag);
 
 		GlobalGameSettings.SharedInstance.gameover = true;
 		Host.Step(110);
@@ -39,10 +45,19 @@ public class ScreensInputTests {
 		Assert.False(bob.rewind);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(-0.15f, bob.transform.position.x, 3);
-		Assert.Same(screens.alarmMusic, music.clip);
+		Assert.Same(screens.gameMusic, music.clip);
 		Assert.Equal("Money", money.tag);
 		Assert.Equal(0, GlobalGameSettings.SharedInstance.levelMoney);
+		Assert.Equal("Targets", target.tag);
+		Assert.Equal("Untagged", exit.tag);
 		Assert.Equal("France1", Application.loadedLevelName);
+
+		// One rewind a level: a second capture after the alarm fails the level.
+		alertDoor.startProgress();
+		Host.Step(120);
+		GlobalGameSettings.SharedInstance.gameover = true;
+		Host.Step(130);
+		Assert.Equal("LevelFail", Application.loadedLevelName);
 		Assert.Empty(Engine.errors);
 	}
 
