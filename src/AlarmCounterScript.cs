@@ -166,7 +166,7 @@ public class AlarmCounterScript : MonoBehaviour {
         adc3.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
         adc4.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
         // dots is looked up only when isAlertBar is true.
-        dots.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
+        if (isAlertBar) dots.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
         gameObject.GetComponent<AudioSource>().clip = clockTick;
         gameObject.GetComponent<AudioSource>().Play();
     }
@@ -179,7 +179,7 @@ public class AlarmCounterScript : MonoBehaviour {
         adc2.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
         adc3.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
         adc4.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
-        dots.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
+        if (isAlertBar) dots.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
         gameObject.GetComponent<AudioSource>().Stop();
         // Clearing the state freezes the digits where they are, wherever they stand in the
         // animation.
@@ -193,7 +193,7 @@ public class AlarmCounterScript : MonoBehaviour {
         adc2.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
         adc3.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
         adc4.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
-        dots.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
+        if (isAlertBar) dots.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
         gameObject.GetComponent<AudioSource>().Stop();
         digitsStatus = string.Empty;
     }

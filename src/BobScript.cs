@@ -428,9 +428,9 @@ public class BobScript : MonoBehaviour {
 					}
 				}
 			}else{
-				// While the padlock screen is shown, arrow and up keys are not taken as new input,
-				// but key releases below still clear the flags.
-				if (currentAction != "showPadLock") {	
+				// While the padlock screen is shown (the actionSide state that follows showPadlock),
+				// arrow and up keys are not taken as new input, but key releases below still clear the flags.
+				if (currentAction != "actionSide") {	
 					//Если нажали РА:= Лево или Право то начать движение
 					if (Input.GetKeyDown(KeyCode.LeftArrow)) {
 						leftKey = true;
