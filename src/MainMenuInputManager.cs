@@ -82,6 +82,8 @@ public class MainMenuInputManager : MonoBehaviour {
         // The comic-tap branch runs before the button checks. A tap while the comic shows always
         // leaves the menu.
         if (HasInput() && showComix) {
+            // The load has begun: later taps, and the skip button under this one, load nothing more.
+            showComix = false;
             // levels[0] == 0 means the first level was never played, so the player goes to the
             // training level Level0 instead of the map.
             if (GlobalGameSettings.SharedInstance.levels[0] == 0) {
@@ -97,6 +99,7 @@ public class MainMenuInputManager : MonoBehaviour {
                 Destroy(GameObject.Find("skipButton").gameObject);
                 Application.LoadLevelAsync("LevelMap"); 
             }
+            return;
         }
 
 
@@ -115,11 +118,11 @@ public class MainMenuInputManager : MonoBehaviour {
             if (hit.collider.name == "skipButton") {
 
                 // Skip jumps straight to the end of the comic fade and then loads the same scene
-                // that a tap on the comic would.
+                // that a tap on the comic would; showComix stays false so no later tap loads again.
                 if (GlobalGameSettings.SharedInstance.levels[0] == 0) {
                     startShowComix = false;
                     franceComix.color = new Color(1f, 1f, 1f);
-                    showComix = true;
+                    showComix = false;
 
                     GlobalGameSettings.SharedInstance.currentLevelNumber = 0;
                     LoadingText.text = "加载中...";
@@ -130,7 +133,7 @@ public class MainMenuInputManager : MonoBehaviour {
                 } else {
                     startShowComix = false;
                     franceComix.color = new Color(1f, 1f, 1f);
-                    showComix = true;
+                    showComix = false;
                     LoadingText.text = "加载中...";
                     franceComix.color = new Color(0f, 0f, 0f);
                     Application.LoadLevelAsync("LevelMap");

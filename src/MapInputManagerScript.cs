@@ -29,8 +29,9 @@ public class MapInputManagerScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Another script sets this flag once a progress reset finishes; reloading the current
-		// scene rebuilds the map from the cleared data.
+		// scene rebuilds the map from the cleared data. Clearing it asks for that reload once.
 		if (GlobalGameSettings.SharedInstance.clearIsComplete){
+			GlobalGameSettings.SharedInstance.clearIsComplete = false;
 			Application.LoadLevelAsync(Application.loadedLevelName);
 		}
 

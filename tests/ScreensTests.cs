@@ -43,6 +43,7 @@ public class ScreensTests {
 	[Fact]
 	public void MapResetCancelledThenConfirmedClearsProgressAndReloadsOnce() {
 		Host.Begin("LevelMap");
+		Engine.asyncLoadFrames = 3;
 		Settings.levels[0] = 2;
 		Settings.totalMoney = 900;
 		Settings.currentLevelNumber = 5;
@@ -64,9 +65,10 @@ public class ScreensTests {
 		Assert.Equal(0, PlayerPrefs.GetInt("bob4_levels_0", -1));
 		Assert.Equal(0, Settings.currentLevelNumber);
 		Assert.Equal("请稍后...", loading.text);
-		Host.Step();
+		Host.Step(4);
 		Assert.Null(GameObject.Find("MapInput"));
 		Assert.Equal("LevelMap", Application.loadedLevelName);
+		Assert.Equal(new[] { "LevelMap" }, Engine.loads);
 
 		Map();
 		Host.Step(3);
@@ -170,6 +172,18 @@ public class ScreensTests {
 
 		Host.Tap(5, -3);
 		Assert.Equal("BobsRoom", Application.loadedLevelName);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void DictorTalksThenShowsTheScoreOnce() {
+		Host.Begin("LevelComplete");
+		Host.Make("TVBack");
+		Host.Make("TVDictor").With<Animator>().With<DictorSpeakingControlScript>();
+		Host.Prefab("TVScore", Host.Make("TVScore", tag: "Finish"));
+		Host.Step(470);
+		Assert.Null(GameObject.Find("TVBack"));
+		Assert.Single(GameObject.FindGameObjectsWithTag("Finish"));
 		Assert.Empty(Engine.errors);
 	}
 }

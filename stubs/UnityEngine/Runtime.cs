@@ -41,13 +41,13 @@ namespace UnityEngine {
 
 	public class AsyncOperation : YieldInstruction { }
 
-	// Loading a scene records its name; at the end of the frame the current scene's objects are cleared. The new
-	// scene's contents are the host's part.
+	// Loading a scene records its name; at the end of the frame (an async load: Engine.asyncLoadFrames later) the
+	// current scene's objects are cleared. The new scene's contents are the host's part.
 	public static class Application {
 		public static string loadedLevelName { get; internal set; } = "";
 		public static bool isMobilePlatform { get; set; }
-		public static void LoadLevel(string name) { Engine.sceneRequest = name; }
-		public static AsyncOperation LoadLevelAsync(string name) { Engine.sceneRequest = name; return new AsyncOperation(); }
+		public static void LoadLevel(string name) { Engine.Load(name, 0); }
+		public static AsyncOperation LoadLevelAsync(string name) { Engine.Load(name, Engine.asyncLoadFrames); return new AsyncOperation(); }
 	}
 
 	public static class Resources {
