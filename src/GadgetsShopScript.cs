@@ -172,7 +172,7 @@ public class GadgetsShopScript : MonoBehaviour
 		}
 
 		// This runs before the level checks below so that button names and sprites reflect the
-		// saved state. The later setSlot calls change slots without refreshing again.
+		// saved state. The gadgets their setSlot calls grant are drawn by the refresh at the end.
 		refreshGadgetsSlots();		
 		
 		MoneyCounter = GameObject.Find("MoneyCounter").GetComponent<MoneyCounterScript>();
@@ -348,6 +348,7 @@ public class GadgetsShopScript : MonoBehaviour
 		
 		// Plate 6 is always removed, so gadget 6 is never offered on this screen.
 		Destroy(GameObject.Find("gadgetPlate6"));
+		refreshGadgetsSlots();
 	}	
 
 	void Update()

@@ -117,7 +117,7 @@ public class RoomTests {
 	}
 
 	[Fact]
-	public void GadgetShopBuysTheBeltAndTwoGadgetsAndReequipsOne() {
+	public void GadgetShopBuysTheBeltAndTwoGadgetsReequipsOneAndGivesAnUnlockedOneEquipped() {
 		Room();
 		GlobalGameSettings settings = GlobalGameSettings.SharedInstance;
 		settings.totalMoney = 2000;
@@ -137,6 +137,22 @@ public class RoomTests {
 		Assert.Equal(new[] { 1, 2, -1 }, settings.gadgetSlots);
 		Assert.Equal(new[] { 0, 0, 0, 0, 0, 0 }, settings.gadgets);
 		Assert.NotNull(GameObject.Find("removeGadget1"));
+		Assert.Empty(Engine.errors);
+
+		// The photo unlocked (France4 played once) is given equipped; gadget 5 is owned from the save.
+		Room();
+		settings = GlobalGameSettings.SharedInstance;
+		settings.totalMoney = 2000;
+		settings.levels[3] = 1;
+		settings.gadgets[4] = 1;
+		GameObject photo = GameObject.Find("buyGadget2"), gadget5 = GameObject.Find("buyGadget5");
+		Host.Step();
+		Assert.Equal(new[] { 2, -1, -1 }, settings.gadgetSlots);
+		Assert.Equal("removeGadget2", photo.name);
+		Assert.Equal("equipGadget5", gadget5.name);
+		Tap("removeGadget2");
+		Assert.Equal(new[] { 0, -1, -1 }, settings.gadgetSlots);
+		Assert.Equal(2000, settings.totalMoney);
 		Assert.Empty(Engine.errors);
 	}
 
