@@ -81,6 +81,7 @@ public class CostumeCounterPrice : MonoBehaviour
         if (digit6 == 0) {
             costumeDigit6.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
         } else {
+            transform.localPosition = new Vector3(transform.localPosition.x + deltaCenterX, transform.localPosition.y, 10);
             costumeDigit6.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
             isDigit1st = true;
         }

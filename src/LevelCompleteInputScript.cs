@@ -31,6 +31,7 @@ public class LevelCompleteInputScript : MonoBehaviour {
 				nextScreen ();
 			}
 		};
+		HZInterstitialAd.SetDisplayListener(adDisplayListener);
 		// Saves progress on entry, before any input can leave the scene.
 		GlobalGameSettings.SharedInstance.saveBobsRoomProgress ();
 
@@ -71,6 +72,12 @@ public class LevelCompleteInputScript : MonoBehaviour {
 			}
 		}
 
+	}
+
+
+	// The ads SDK keeps one listener for the whole app, so it goes with this screen.
+	void OnDestroy () {
+		HZInterstitialAd.SetDisplayListener(null);
 	}
 
 

@@ -1,6 +1,7 @@
-// Stand-ins for outside code the scripts name: the Firebase and Heyzap SDK types (only the ones used), the ads bridge
-// CcClass, which shows no ad (a rewarded video runs its reward callback, as one watched to its end would), and the
-// ScreenCapture plug-in, which returns at once a blank texture of the camera's pixel size.
+// Stand-ins for outside code the scripts name: the Firebase and Heyzap SDK types (only the ones used; as no ad shows,
+// no ad listener is kept), the ads bridge CcClass, which shows no ad (a rewarded video runs its reward callback, as one
+// watched to its end would), and the ScreenCapture plug-in, which returns at once a blank texture of the camera's pixel
+// size.
 using System;
 using UnityEngine;
 
@@ -15,6 +16,7 @@ namespace Firebase.Database {
 namespace Heyzap {
 	public static class HZInterstitialAd {
 		public delegate void AdDisplayListener(string adState, string adTag);
+		public static void SetDisplayListener(AdDisplayListener listener) { }
 	}
 }
 
