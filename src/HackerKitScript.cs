@@ -584,12 +584,13 @@ public class HackerKitScript : MonoBehaviour {
 						}
 					}
 				}
-				if(markersPosX[count] == idx){
+				if(markersPosY[count] == idy){
 					if(markersPosX[count] < idx){
 						componentDir = "right";
 					} else {
 						componentDir = "left";
 					}
+					x = markersPosX[count];
 					for(var pos = 0; pos < Mathf.Abs(markersPosX[count] - idx); pos++){
 						if(componentDir == "right"){
 							x ++;
@@ -604,12 +605,13 @@ public class HackerKitScript : MonoBehaviour {
 						}
 					}
 				}
-				if(markersPosY[count] == idy){
+				if(markersPosX[count] == idx){
 					if(markersPosY[count] < idy){
 						componentDir = "up";
 					} else {
 						componentDir = "down";
 					}
+					y = markersPosY[count];
 					for(var pos = 0; pos < Mathf.Abs(markersPosY[count] - idy); pos++){
 						if(componentDir == "up"){
 							y ++;

@@ -18,7 +18,7 @@ public class PadScript : MonoBehaviour
     {
         // Stores the original tag so closeSidedoor can make the pad usable again.
         prevTag = this.tag;
-        baseSidedoorPosition = GameObject.Find(doorName).transform.position;
+        baseSidedoorPosition = GameObject.Find(doorName).transform.localPosition;
         padlockSprite = this.GetComponent<SpriteRenderer>();
     }
 
@@ -30,8 +30,6 @@ public class PadScript : MonoBehaviour
     public void openSidedoor()
     {
         this.tag = "Untagged";
-        // Writes localPosition while the base was read as world position, so the two agree only if
-        // the door's parent sits at the origin.
         GameObject.Find(doorName).transform.localPosition = new Vector3(baseSidedoorPosition.x, 10f, 0f);
         padlockSprite.color = new Color(1, 1, 1, 0);
     }

@@ -36,8 +36,8 @@ public class RemoveDetectivePoint : MonoBehaviour {
 
         if (removeType == "codepanel")
         {
-            bob.writeEventForRewind(gameobjectName, "HackerDoors");
-            GameObject.Find(gameobjectName).GetComponent<DoorScript>().openDoor();
+            bob.writeEventForRewind(gameobjectName, "CodePanels");
+            GameObject.Find(GameObject.Find(gameobjectName).GetComponent<PanelScript>().doorName).GetComponent<DoorScript>().openDoor();
         }
     }
 

@@ -159,6 +159,11 @@ public class WiresScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+		// Caught by someone else, the hero leaves the puzzle at once; its own cut or timeout
+		// (isWireCut) shows for a moment first.
+		if (GlobalGameSettings.SharedInstance.gameover && !isWireCut) {
+			Destroy (gameObject);
+		}
 		
 		// закрытие проводов
 		if (isCut && !isWireCut) {
@@ -207,7 +212,7 @@ public class WiresScript : MonoBehaviour {
 		}
 
 		// закрытие провода если время закончилось
-		if (closeTimer <= 0) {
+		if (closeTimer <= 0 && !isWireCut) {
 			isWireCut = true;
 			startTimer = false;
 			timer = 0.5f;
@@ -355,13 +360,15 @@ public class WiresScript : MonoBehaviour {
 			addWireBlock ();
 		}
 
-		buildWireAgain ();
+		while (!found) {
+			buildWireAgain ();
+		}
 	}
 
 	void buildWireAgain () {
-		// Generation retries by recursion: constructWires ends by calling this method again, so
-		// each rejected layout adds stack depth until a layout has at least 4 as wireCount, 4
-		// crossings, 36 placed blocks and all signal ends at local y of 2.0 or below.
+		// Each rejected layout is rebuilt by constructWires and checked again by the loop in
+		// setUpWires, until a layout has at least 4 as wireCount, 4 crossings, 36 placed blocks
+		// and all signal ends at local y of 2.0 or below.
 		if (wireCount < 4 || crossCount < 4 || wireBlocks < 36) {
 			constructWires();
 		}
@@ -477,8 +484,6 @@ public class WiresScript : MonoBehaviour {
 		while (wireCount < 4 && changeWireCount < 40) {
 			addWireBlock ();
 		}
-		
-		buildWireAgain ();
 	}
 
 	/// <summary>

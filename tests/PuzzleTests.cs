@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -109,7 +111,8 @@ public class PuzzleTests {
 	[Fact]
 	public void UpOnACentredKeyholePicksThePadlockAndLiftsTheSideDoor() {
 		BobScript bob = LevelHost.Build("France1");
-		GameObject sidedoor = Host.Make("sidedoor1", 1, 0);
+		GlobalGameSettings.SharedInstance.trophySlots[1] = 4;
+		GameObject sidedoor = Host.Make("sidedoor1", 1, 0).Under(Host.Make("floor1", 5, 0));
 		GameObject pad = Host.Make("pad1", 0, 0, "Padlocks").With<SpriteRenderer>().Box(1, 1, true).With<PadScript>();
 		pad.GetComponent<PadScript>().doorName = "sidedoor1";
 		GameObject prefab = Screen("Padlock", "lockpick", "lockarc", "backpack", "lockclick", "hole1", "hole2", "hole3").With<PadlockScript>();
@@ -119,6 +122,17 @@ public class PuzzleTests {
 
 		Up();
 		Transform hole = GameObject.Find("hole1").transform;
+		// Easy locks, here by trophy 4 on show alone, keep the keyhole's slow rhythm: one turn in its first 3 s.
+		int turns = 0;
+		float last = hole.position.x, dir = 0;
+		for (int i = 0; i < 180; i++) {
+			Host.Step();
+			float d = hole.position.x - last;
+			if (d * dir < 0) turns++;
+			if (d != 0) dir = d;
+			last = hole.position.x;
+		}
+		Assert.Equal(1, turns);
 		hole.position = new Vector3(0, hole.position.y, 0);
 		Host.Key(KeyCode.UpArrow);
 		Assert.Equal("lockclick", GameObject.Find("lockclick").GetComponent<SpriteRenderer>().sprite.name);
@@ -126,11 +140,18 @@ public class PuzzleTests {
 		Assert.Equal(10f, sidedoor.transform.position.y);
 		Assert.Equal("Untagged", pad.tag);
 		Assert.False(bob.isBusy);
+		pad.GetComponent<PadScript>().closeSidedoor();
+		Assert.Equal(new Vector3(1, 0, 0), sidedoor.transform.position);
 		Assert.Empty(Engine.errors);
 	}
 
-	[Fact]
-	public void CuttingTheSignalledWireMovesTheLaserAway() {
+	// Left uncut, the wires run out of time (a 1 s grace, then 19 s) and the hero is caught; caught by someone else, he
+	// leaves them at once: either way the puzzle closes.
+	[Theory]
+	[InlineData("cut")]
+	[InlineData("timeout")]
+	[InlineData("caught")]
+	public void CuttingTheSignalledWireMovesTheLaserAway(string outcome) {
 		BobScript bob = LevelHost.Build("France1");
 		GameObject laser = Host.Make("laser1", 10, 0, "Lasers");
 		GameObject panel = Host.Make("panel1", 0, 0, "Electrics").With<SpriteRenderer>().Box(1, 1, true).With<PanelScript>();
@@ -146,6 +167,13 @@ public class PuzzleTests {
 		Host.Step();
 
 		Up();
+		if (outcome == "caught") GlobalGameSettings.SharedInstance.gameover = true;
+		if (outcome != "cut") {
+			Host.Step(outcome == "caught" ? 2 : 60 * 21);
+			Assert.True(GlobalGameSettings.SharedInstance.gameover);
+			Assert.Null(GameObject.Find("Wires(Clone)"));
+			return;
+		}
 		int target = 1;
 		while (GameObject.Find("wireSignalEnd" + target).GetComponent<SpriteRenderer>().sprite?.name != "signalsEndSprite") target++;
 		Vector3 wire = GameObject.Find(wireNames[target - 1]).transform.position;
@@ -167,7 +195,17 @@ public class PuzzleTests {
 		Host.Prefab("HackerKit", Host.Make("HackerKit").With<AudioSource>().With<HackerKitScript>());
 		Host.Step();
 
+		UnityEngine.Random.InitState(16);
 		Up();
+		// No turn of the path the kit laid (kept in its private lists) shares the target's row or column with a block in between.
+		HackerKitScript kit = GameObject.Find("HackerKit(Clone)").GetComponent<HackerKitScript>();
+		List<int> turnX = Field<List<int>>(kit, "markersPosX"), turnY = Field<List<int>>(kit, "markersPosY");
+		int[,] grid = Field<int[,]>(kit, "grid");
+		int targetX = Field<int>(kit, "idx"), targetY = Field<int>(kit, "idy");
+		for (int c = 1; c < turnX.Count; c++) {
+			for (int x = Math.Min(turnX[c], targetX) + 1; x < Math.Max(turnX[c], targetX); x++) Assert.False(turnY[c] == targetY && grid[x, targetY] == 2);
+			for (int y = Math.Min(turnY[c], targetY) + 1; y < Math.Max(turnY[c], targetY); y++) Assert.False(turnX[c] == targetX && grid[targetX, y] == 2);
+		}
 		foreach (KeyCode key in HackerRoute(GameObject.Find("HackerKit(Clone)").transform)) {
 			Host.Key(key);
 			Host.Step(80);
@@ -178,6 +216,8 @@ public class PuzzleTests {
 		Assert.False(bob.isBusy);
 		Assert.Empty(Engine.errors);
 	}
+
+	static T Field<T>(object o, string name) { return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o); }
 
 	// The shortest run of slides (arrow keys) from the kit's marker onto its target, read from the cells it built.
 	static List<KeyCode> HackerRoute(Transform kit) {
@@ -216,7 +256,10 @@ public class PuzzleTests {
 		GameObject.Find("Detective").Box(0.4f, 1).GetComponent<DetectiveScript>().hideStopTime = 0.1f;
 		RemoveDetectivePoint point = Host.Make("removePoint1", 50, 0, "remove_by_detective").Box(1, 1, true).AddComponent<RemoveDetectivePoint>();
 		point.removeType = "codepanel";
-		point.gameobjectName = "door1";
+		point.gameobjectName = "panel1";
+		PanelScript panel = Host.Make("panel1", 20, 0, "CodePanels").With<SpriteRenderer>().With<PanelScript>().GetComponent<PanelScript>();
+		panel.doorName = "door1";
+		panel.messageWithCode = Host.Make("paper1", 21, 0, "Messages").transform;
 		LevelAlertScript alertDoor = LevelHost.AlarmDoor();
 		Host.Step();
 		Assert.Matches("^[0-9]{4}$", door.getDoorCode());
