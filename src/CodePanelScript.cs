@@ -133,6 +133,7 @@ public class CodePanelScript : MonoBehaviour {
 			{
                 //если игра на паузе, скрываем панель с кнопками
 				CodeCanvas.SetActive(false);
+				return;
 			}
 			else
 			{
@@ -407,9 +408,9 @@ public class CodePanelScript : MonoBehaviour {
 				cp_buttons[11].sprite = codepanel_buttons[11];
 			}
 			
-			// The code is checked only when exactly four characters are present; two digit keys
-			// pressed in the same frame can push the text past four, and then no check happens.
-			if (codeText.text.Length == 4)
+			// The code is checked once four characters are present; two digit keys pressed in the
+			// same frame can push the text past four, which counts as a wrong code.
+			if (codeText.text.Length >= 4)
 			{
                 //проверяем, совпадает ли введенный код с верным
                 if (codeText.text == door_code)
