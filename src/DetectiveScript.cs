@@ -189,9 +189,10 @@ public class DetectiveScript : MonoBehaviour {
 		}
 
 		// Touch check. The hero is within 0.7 units on x inside the current sensor area, and this
-		// only counts when the body is not kinematic (not in a lift), the game is not paused and
-		// the game is not already over. Setting gameover stops the check from running again.
-		if (Mathf.Abs (bob.position.x - this.transform.position.x) < 0.7f && sensor.bobHere && !body.isKinematic && Time.timeScale == 1f && !GlobalGameSettings.SharedInstance.gameover) {
+		// only counts when the body is in physics (it has dropped in and is not going through a
+		// stair), not kinematic (not in a lift), the game is not paused and the game is not
+		// already over. Setting gameover stops the check from running again.
+		if (Mathf.Abs (bob.position.x - this.transform.position.x) < 0.7f && sensor.bobHere && body.simulated && !body.isKinematic && Time.timeScale == 1f && !GlobalGameSettings.SharedInstance.gameover) {
 			Debug.Log ("Detective touched!");
 			stopWalk ();
 			if (bob.position.x < this.transform.position.x) {

@@ -22,6 +22,12 @@ public class EnemiesSensorScript : MonoBehaviour
 
 	void Update ()
 	{
+		// A hero kept for the detective while hiding here is let go once he is neither hiding nor
+		// held by the sensor, as after leaving by a stair or lift.
+		if (!bobHere && !bob.bobInShadow && !bob.bobFinish)
+		{
+			bobHereForDetective = false;
+		}
         //если боб в зоне врага (сенсора) и у боба есть шокер
         if (bobHere == true && bob.GetComponent<BobScript>().bobShocker == true && !enemyWalkingHere )
         {
@@ -64,8 +70,7 @@ public class EnemiesSensorScript : MonoBehaviour
         {
             bobHere = true;
         }
-        // This flag ignores shadow and is cleared only at the end of the level, so the detective
-        // can still see a hero standing in shadow.
+        // This flag ignores shadow, so the detective can still see a hero standing in shadow.
         if (bob.endLevel == true && coll.gameObject.name == "BobHero")
         {
             bobHereForDetective = false;
@@ -83,7 +88,8 @@ public class EnemiesSensorScript : MonoBehaviour
 		{
 			bobHere = false;
 		}
-		// A hero who leaves while in shadow keeps bobHereForDetective set after leaving.
+		// A hero who hides (his body leaves physics) keeps bobHereForDetective set; Update clears
+		// it once he stops hiding away from the sensor.
 		if(coll.gameObject.name == "BobHero" && bob.bobInShadow == false)
 		{
 			bobHereForDetective = false;

@@ -56,6 +56,11 @@ public class EnemyTests {
 		DetectiveScript detective = GameObject.Find("Detective").GetComponent<DetectiveScript>();
 		detective.whereBobToGo = "left";
 		Host.Step();
+		// Still hidden, it catches no one who walks up to its x.
+		Host.Key(KeyCode.RightArrow, 95);
+		Assert.False(GlobalGameSettings.SharedInstance.gameover);
+		Assert.InRange(bob.transform.position.x, 49.3f, 50.7f);
+		Host.Key(KeyCode.LeftArrow, 95);
 		detective.GetReady();
 		Host.Step(590);
 		Assert.Equal("ready", detective.currentAction);

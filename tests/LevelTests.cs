@@ -109,6 +109,10 @@ public class LevelTests {
 	public void StandingStillInAShadowHidesTheHeroFromAGuardAndWalkingLeavesIt() {
 		BobScript bob = LevelHost.Build("France1");
 		Trigger("shadow1", 0, 0, "Shadows");
+		StairsScript down = Trigger("stair1", 0, 0, "Stairs").With<StairsScript>().GetComponent<StairsScript>();
+		StairsScript up = Trigger("stair2", 0, 3, "Stairs").With<StairsScript>().GetComponent<StairsScript>();
+		down.exitStair = up.transform;
+		up.exitStair = down.transform;
 		EnemiesSensorScript sensor = EnemyTests.Guard(1.5f, "left").sensor;
 		MeshRenderer look = bob.GetComponent<MeshRenderer>();
 		Host.Step(30);
@@ -124,6 +128,14 @@ public class LevelTests {
 		Assert.False(bob.bobInShadow);
 		Assert.Equal("hero", look.sortingLayerName);
 		Assert.Equal("none", bob.shadowNearBobName);
+		// Hidden again, he leaves by the stair there: the sensor lets him go.
+		Host.Key(KeyCode.LeftArrow, 40);
+		Host.Step(30);
+		Assert.True(bob.bobInShadow && sensor.bobHereForDetective);
+		HoldUp(3);
+		Host.Step(40);
+		Assert.Equal(2.3f, bob.transform.position.y, 2);
+		Assert.False(sensor.bobHereForDetective);
 		Assert.Empty(Engine.errors);
 	}
 
