@@ -65,8 +65,8 @@ public class EnemyScript : MonoBehaviour {
     void Update() {
        
         // Any time scale above 1 forces the guard back to "stay" every frame, except when knocked
-        // out.
-        if (Time.timeScale > 1.0f && currentAction != "kicked")
+        // out or on the way down, so the fall still runs to its end.
+        if (Time.timeScale > 1.0f && currentAction != "kicked" && currentAction != "shocked" && currentAction != "kicking")
         {
             alertSprite.sortingLayerName = "Default";
             alertSprite.sortingOrder = -10;

@@ -62,8 +62,9 @@ public class MummyScript : MonoBehaviour {
 
     void Update() {
 
-        // Any time scale above normal drops the mummy back to stay each frame.
-        if (Time.timeScale > 1.0f)  {
+        // Any time scale above normal drops the mummy back to stay each frame, except when kicked
+        // out, so the knock-out still runs to its end.
+        if (Time.timeScale > 1.0f && currentAction != "kicked")  {
             stopWalk();
         }
 

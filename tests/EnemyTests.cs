@@ -108,6 +108,33 @@ public class EnemyTests {
 	}
 
 	[Fact]
+	public void KickedMummyStaysOutThroughTheRewindThenGetsUp() {
+		BobScript bob = LevelHost.Build("France8");
+		GlobalGameSettings.SharedInstance.currentBobGameCostume = 14;
+		LevelAlertScript alertDoor = LevelHost.AlarmDoor();
+		MummyScript mummy = LevelHost.Enemy<MummyScript>("Mummy", 3, 2);
+		mummy.direction = "right";
+		mummy.rightEnd = 10;
+		Host.Step();
+		alertDoor.startProgress();
+		Host.Step(130);
+		// The hero catches it up from behind and kicks it out, for 3.6 s in costume 14.
+		Host.Key(KeyCode.RightArrow, 160);
+		Assert.Equal("kicked", mummy.currentAction);
+		Assert.Equal("Untagged", mummy.tag);
+		// Caught now, the hero is rewound at a time scale of 1.1 while the mummy is still out.
+		GlobalGameSettings.SharedInstance.gameover = true;
+		Host.Step(180);
+		Assert.False(bob.rewind);
+		Assert.Equal("kicked", mummy.currentAction);
+		Host.Step(40);
+		Assert.Equal("backFromKick", mummy.currentAction);
+		Assert.Equal("Enemies", mummy.tag);
+		Assert.Equal("foreground", mummy.GetComponent<MeshRenderer>().sortingLayerName);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
 	public void PhotoGadgetPutsThePhotoBeforeTheNearbyCamera() {
 		BobScript bob = LevelHost.Build("France4");
 		GlobalGameSettings.SharedInstance.levels[3] = 2;
