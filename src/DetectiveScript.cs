@@ -603,9 +603,9 @@ public class DetectiveScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Puts the enemy back to the hidden pre-countdown state: it is placed off screen, the saved
-	/// setup and route are restored, and the appear animation is frozen until prepareToFall starts
-	/// it.
+	/// Puts the enemy back to the hidden pre-countdown state: it is placed off screen, a lift ride
+	/// under way is ended and it is drawn on the hero layer again, the saved setup and route are
+	/// restored, and the appear animation is frozen until prepareToFall starts it.
 	/// </summary>
 	public void restartDetective () {
 		detectiveShadow.position = new Vector2 (0f, 10f);
@@ -641,7 +641,11 @@ public class DetectiveScript : MonoBehaviour {
 		currentAction = "hide";
 		see = "front";
 
+		isElevated = false;
+		body.isKinematic = false;
 		body.simulated = false;
+		enemySprite.sortingLayerName = "hero";
+		enemySprite.sortingOrder = -1;
 	}
 
 	private void SwitchAnim () {

@@ -74,6 +74,29 @@ public class EnemyTests {
 	}
 
 	[Fact]
+	public void DetectiveRidingALiftWhenTheHeroIsCaughtStaysHiddenAfterTheRewind() {
+		LevelHost.Build("France1");
+		LevelAlertScript alertDoor = LevelHost.AlarmDoor();
+		DetectiveScript detective = GameObject.Find("Detective").Box(0.4f, 1, true).GetComponent<DetectiveScript>();
+		detective.whereBobToGo = "left";
+		detective.hideStopTime = 1;
+		detective.checkPoints.Add("lift1");
+		ElevatorScript lift = LevelTests.Lift("lift1", 0, 48), exit = LevelTests.Lift("lift2", -4, 48);
+		lift.exitLift = exit.transform;
+		exit.exitLift = lift.transform;
+		Host.Step();
+		alertDoor.startProgress();
+		Host.Step(540);
+		Assert.Equal("elevating", detective.currentAction);
+		GlobalGameSettings.SharedInstance.gameover = true;
+		Host.Step(900);
+		Assert.Equal("hide", detective.currentAction);
+		Assert.False(detective.GetComponent<Rigidbody2D>().isKinematic);
+		Assert.Equal("hero", detective.GetComponent<MeshRenderer>().sortingLayerName);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
 	public void KickedRobotTurnsOffForGood() {
 		LevelHost.Build("France2");
 		RobotScript robot = LevelHost.Enemy<RobotScript>("Robot", 1, 3);

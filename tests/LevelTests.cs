@@ -78,11 +78,11 @@ public class LevelTests {
 		Assert.Empty(Engine.errors);
 	}
 
-	static ElevatorScript Lift(string name, float y) {
-		GameObject lift = Trigger(name, 2, y, "Elevators").With<AudioSource>().With<ElevatorScript>();
+	internal static ElevatorScript Lift(string name, float y, float x = 2) {
+		GameObject lift = Trigger(name, x, y, "Elevators").With<AudioSource>().With<ElevatorScript>();
 		ElevatorScript script = lift.GetComponent<ElevatorScript>();
-		script.leftDoor = Host.Make(name + "Left", 1.8f, y).transform;
-		script.rightDoor = Host.Make(name + "Right", 2.2f, y).transform;
+		script.leftDoor = Host.Make(name + "Left", x - 0.2f, y).transform;
+		script.rightDoor = Host.Make(name + "Right", x + 0.2f, y).transform;
 		return script;
 	}
 
