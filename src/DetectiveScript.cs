@@ -145,15 +145,15 @@ public class DetectiveScript : MonoBehaviour {
 			mSec3 += Time.deltaTime;
 
 			// Fake centisecond readout for the countdown. Every 0.05 s it drops by 1, every 0.1 s
-			// by a further 10, and each whole second it resets to 99. It is display only;
-			// hideTimer alone decides when the drop starts.
+			// by a further 8, so 100 a second, and each whole second it resets to 99. It is display
+			// only; hideTimer alone decides when the drop starts.
 			if (mSec3 >= 0.05f) {
 				mSec3 = 0;
 				mlSec--;
 			}
 			if (mSec2 >= 0.1f) {
 				mSec2 = 0;
-				mlSec = mlSec - 10;
+				mlSec = mlSec - 8;
 			}
 			if (mSec >= 1f) {
 				mSec = 0;

@@ -42,6 +42,7 @@ public class EnemyScript : MonoBehaviour {
     private Rigidbody2D body;
     private string prevName;
     private string prevTag;
+    private Vector2 prevOffset;
     private GameObject box;
     public enum ComponentType
     {
@@ -60,6 +61,7 @@ public class EnemyScript : MonoBehaviour {
           skinNumber = 1;
           prevName = name;
           prevTag = tag;
+          prevOffset = GetComponent<BoxCollider2D>().offset;
     }
 
     void Update() {
@@ -317,8 +319,8 @@ public class EnemyScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// see follows the walking direction. If a wall already blocks that side, the guard stays put
-    /// and looks to the front instead.
+    /// see follows the walking direction. If a wall already blocks that side, the guard stays put,
+    /// looks to the front instead and turns round for the next walk.
     /// </summary>
     void startWalk()
     {
@@ -335,6 +337,7 @@ public class EnemyScript : MonoBehaviour {
                 currentAction = "stay";
  
                 resetAction();
+                direction = "right";
             }
         }
         else
@@ -346,6 +349,7 @@ public class EnemyScript : MonoBehaviour {
                 currentAction = "stay";
 
                 resetAction();
+                direction = "left";
 
             }
         }
@@ -587,8 +591,9 @@ public class EnemyScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// Restores the name and tag saved in Start, so the sensors and kick checks treat the guard as
-    /// active again. A covering box exists only when the name is "BoxCovered".
+    /// Restores the name, tag and collider offset saved in Start, so the sensors and kick checks
+    /// treat the guard as active again, and turns the warning mask back on. A covering box exists
+    /// only when the name is "BoxCovered".
     /// </summary>
     public void resurrectEnemy()
     {
@@ -603,6 +608,8 @@ public class EnemyScript : MonoBehaviour {
         resetAction();
         tag = prevTag;
         name = prevName;
+        GetComponent<BoxCollider2D>().offset = prevOffset;
+        warningMask.gameObject.SetActive(true);
         enemySprite.sortingLayerName = "objects";
         enemySprite.sortingOrder = 0;
         sleepSprite.sortingLayerName = "Default";

@@ -306,7 +306,7 @@ public class MummyScript : MonoBehaviour {
         currentAction = "walk";
 
         // The look direction follows the walking direction. A wall on that side cancels the walk
-        // back to stay, with see reset to front.
+        // back to stay, with see reset to front, and turns it round for the next walk.
         see = direction;
 
         if (direction == "left") {
@@ -318,6 +318,7 @@ public class MummyScript : MonoBehaviour {
                 currentAction = "stay";
                 enemyAnim.AnimationName = "anim_idle1";
                 resetAction();
+                direction = "right";
             }
         }
         else {
@@ -328,6 +329,7 @@ public class MummyScript : MonoBehaviour {
                 currentAction = "stay";
                 enemyAnim.AnimationName = "anim_idle1";
                 resetAction();
+                direction = "left";
             }
         }
     }

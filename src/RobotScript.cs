@@ -163,9 +163,9 @@ public class RobotScript : MonoBehaviour {
             warningEnd();
         }
 
-        // A kick lands anywhere within sensor range. The robot checks no distance, and off robots
-        // can still be kicked again.
-        if (currentAction != "kicked" && sensor.bobHere && bob.GetComponent<BobScript>().bobKick) {
+        // A kick lands anywhere within sensor range. The robot checks no distance, and an off
+        // robot is not kicked again.
+        if (currentAction != "kicked" && currentAction != "off" && sensor.bobHere && bob.GetComponent<BobScript>().bobKick) {
             kickOff();
         }
 
