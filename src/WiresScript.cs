@@ -189,8 +189,8 @@ public class WiresScript : MonoBehaviour {
 			mSec2 += Time.deltaTime;
 			mSec3 += Time.deltaTime;
 
-			// mlSec drops 1 every 0.05 s and 10 every 0.1 s, about 120 per second, and is reset to
-			// 99 each whole second, so it can show negative values before the reset.
+			// mlSec drops 1 every 0.05 s and a further 8 every 0.1 s, so 100 a second, and is reset
+			// to 99 each whole second.
 			if (mSec3 >= 0.05f) {
 				mSec3 = 0.0f;
 				mlSec -= 1;
@@ -198,7 +198,7 @@ public class WiresScript : MonoBehaviour {
 
 			if (mSec2 >= 0.1f) {
 				mSec2 = 0.0f;
-				mlSec -= 10;
+				mlSec -= 8;
 			}
 
 			if (mSec >= 1) {
