@@ -581,20 +581,20 @@ public class DetectiveScript : MonoBehaviour {
 		resetAction ();
 	}
 
-	bool CheckSameStair (string str2)
+	bool CheckSameStair (string pointName)
 	{
-		string str1;
+		string lastPoint;
 		// An empty list always accepts the first point. Without this the indexing below would run
 		// on an empty list.
 		if (this.checkPoints.Count == 0) {
 			return true;			
 		} else {
-			str1 = this.checkPoints [this.checkPoints.Count - 1];
+			lastPoint = this.checkPoints [this.checkPoints.Count - 1];
 		}
 		// Two checkpoints count as the same stair when their names end in the same character. A
 		// new point that matches the last one removes the last one and is not added, so adding A1
 		// then B1 leaves the list without both.
-		if (str1 [str1.Length - 1] == str2 [str2.Length - 1]) {
+		if (lastPoint [lastPoint.Length - 1] == pointName [pointName.Length - 1]) {
 			this.checkPoints.RemoveAt (this.checkPoints.Count - 1);
 			return false;
 		} else {
