@@ -29,7 +29,7 @@ public class EnemiesSensorScript : MonoBehaviour
 			bobHereForDetective = false;
 		}
         //если боб в зоне врага (сенсора) и у боба есть шокер
-        if (bobHere == true && bob.GetComponent<BobScript>().bobShocker == true && !enemyWalkingHere )
+        if (bobHere == true && bob.bobShocker == true && !enemyWalkingHere )
         {
             //если враг слева а боб идет налево или враг справа а боб иде направо 
             if( (bobHero.position.x<transform.position.x && bob.getDirection() == "right") || 
