@@ -148,7 +148,7 @@ public class CodePanelScript : MonoBehaviour {
             inputPos.z = 0;
             // A zero-length direction makes this a point test: it returns whichever collider on
             // layerMask lies under the cursor.
-            hit = Physics2D.Raycast ((Vector2)inputPos, new Vector2 (0, 0), 1.5f, layerMask);
+            hit = Physics2D.Raycast (inputPos, new Vector2 (0, 0), 1.5f, layerMask);
 
             // On that frame the release branch below is skipped, so pressed sprites are restored
             // only on a later frame's mouse-up.

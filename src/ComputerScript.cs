@@ -241,7 +241,7 @@ public AudioClip fileSetSound;
         mousePos = GetInputPosition();
         inputPos = guiCamera.ScreenToWorldPoint(mousePos);
         inputPos.z = 0;
-        hit = Physics2D.Raycast((Vector2)inputPos, new Vector2(0, 0), 1.5f, layerMask);
+        hit = Physics2D.Raycast(inputPos, new Vector2(0, 0), 1.5f, layerMask);
         if (HasInput() && hit.collider != null)
         {
             

@@ -226,7 +226,7 @@ public class WiresScript : MonoBehaviour {
 			inputPos = guiCamera.ScreenToWorldPoint (mousePos);
 			inputPos.z = 0;
 			
-			hit = Physics2D.Raycast (inputPos, new Vector2(0, 0), 1.5f, (int)layerMask);
+			hit = Physics2D.Raycast (inputPos, new Vector2(0, 0), 1.5f, layerMask);
 
 			if (HasInput() && !isCut && hit.collider != null) {
 				if (hit.collider.name == "closeComputer"){
