@@ -419,26 +419,21 @@ public class WiresScript : MonoBehaviour {
 	bool isWireSignalsEndRight () {
 		// A signal end above local y 2.0 counts as misplaced and forces a rebuild.
 		if (GlobalGameSettings.SharedInstance.skin13BuilderElectricEasy) {
-			Vector3 first = GameObject.Find ("wireSignalEnd1").transform.localPosition;
-			if (first.y > 2.0f) {
+			if (GameObject.Find ("wireSignalEnd1").transform.localPosition.y > 2.0f) {
 				return false;
 			}
-			Vector3 two = GameObject.Find ("wireSignalEnd2").transform.localPosition;
-			if (two.y > 2.0f) {
+			if (GameObject.Find ("wireSignalEnd2").transform.localPosition.y > 2.0f) {
 				return false;
 			}
 		}
 		else {
-			Vector3 first = GameObject.Find ("wireSignalEnd1").transform.localPosition;
-			if (first.y > 2.0f) {
+			if (GameObject.Find ("wireSignalEnd1").transform.localPosition.y > 2.0f) {
 				return false;
 			}
-			Vector3 two = GameObject.Find ("wireSignalEnd2").transform.localPosition;
-			if (two.y > 2.0f) {
+			if (GameObject.Find ("wireSignalEnd2").transform.localPosition.y > 2.0f) {
 				return false;
 			}
-			Vector3 three = GameObject.Find ("wireSignalEnd3").transform.localPosition;
-			if (three.y > 2.0f) {
+			if (GameObject.Find ("wireSignalEnd3").transform.localPosition.y > 2.0f) {
 				return false;
 			}
 		}
@@ -794,9 +789,7 @@ public class WiresScript : MonoBehaviour {
 	}
 	
 	float NormalDigit (float digit){
-		float _digit = digit;
-		_digit = Mathf.Round(digit*100.0f)/100.0f;
-		return _digit;
+		return Mathf.Round(digit*100.0f)/100.0f;
 	}
 	
 	bool HasInput()
