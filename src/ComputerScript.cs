@@ -361,19 +361,19 @@ public AudioClip fileSetSound;
 
         if (tempPictureIndexs[currentElement - 1] == 3)
         {
-            // Takes apart a four-digit code; for example 4578 gives d1=4, d2=5, d3=7, d4=8. A
-            // leading zero such as "0123" still gives 0,1,2,3.
-            int codesLength = int.Parse(codeText);
+            // Takes apart a four-digit code; for example 4578 gives thousands=4, hundreds=5, tens=7,
+            // units=8. A leading zero such as "0123" still gives 0,1,2,3.
+            int codeValue = int.Parse(codeText);
 
-            int d1 = codesLength / 1000;
-            int d2 = (codesLength - d1 * 1000) / 100;
-            int d3 = (codesLength - (d1 * 1000 + d2 * 100)) / 10;
-            int d4 = codesLength - (d1 * 1000 + d2 * 100 + d3 * 10);
+            int thousands = codeValue / 1000;
+            int hundreds = (codeValue - thousands * 1000) / 100;
+            int tens = (codeValue - (thousands * 1000 + hundreds * 100)) / 10;
+            int units = codeValue - (thousands * 1000 + hundreds * 100 + tens * 10);
 
-            code1.sprite = spriteNumbers[d1];
-            code2.sprite = spriteNumbers[d2];
-            code3.sprite = spriteNumbers[d3];
-            code4.sprite = spriteNumbers[d4];
+            code1.sprite = spriteNumbers[thousands];
+            code2.sprite = spriteNumbers[hundreds];
+            code3.sprite = spriteNumbers[tens];
+            code4.sprite = spriteNumbers[units];
         }
         else
         {
