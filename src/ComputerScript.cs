@@ -66,7 +66,7 @@ private List<string> textElements = new List<string>();
     /// <summary>
     /// Названия текущих показанных файлов
     /// </summary>
-private List<string> tempTextElements = new List<string>();
+private List<string> shownTextElements = new List<string>();
     /// <summary>
     /// Индексы изображений, соответствующих файлам
     /// </summary>
@@ -74,7 +74,7 @@ private List<int> pictureIndexs = new List<int>();
     /// <summary>
     /// Индексы выбранных и оставшихся после преобразований изображений
     /// </summary>
-private List<int> tempPictureIndexs = new List<int>();
+private List<int> shownPictureIndexs = new List<int>();
     /// <summary>
     /// Список файловых изображений для лжекомпьютера как спрайтов
     /// </summary>
@@ -319,8 +319,8 @@ public AudioClip fileSetSound;
 			// Drawing without replacement keeps the shown names unique; names and picture indices
 			// are removed together so their positions stay aligned.
 			ind = Random.Range (0,textElements.Count);
-			tempTextElements.Add(textElements[ind]);
-			tempPictureIndexs.Add(pictureIndexs[ind]);
+			shownTextElements.Add(textElements[ind]);
+			shownPictureIndexs.Add(pictureIndexs[ind]);
 			GameObject.Find("elementText"+cnt).GetComponent<Text>().text=textElements[ind];
 			cnt++;
 			textElements.RemoveAt(ind);
@@ -335,7 +335,7 @@ public AudioClip fileSetSound;
 		GameObject.Find("elementText"+(ind+1)).GetComponent<Text>().text="reminder.txt";
 		// Picture index 3 marks the reminder entry; sortElements shows the code digits only for
 		// this index.
-		tempPictureIndexs[ind] = 3;
+		shownPictureIndexs[ind] = 3;
 
         //остальное отображаем
 		sortElements ();
@@ -357,9 +357,9 @@ public AudioClip fileSetSound;
         //выделяем выбранный
         GameObject.Find("elementText"+currentElement).GetComponent<Text>().color =  new Color(255f, 255f, 255f, 1f);
 		//меняем графическое содержимое экрана в зависимости от выбранного файла
-        monitor_picture.sprite = monitorPictures[tempPictureIndexs[currentElement-1]];
+        monitor_picture.sprite = monitorPictures[shownPictureIndexs[currentElement-1]];
 
-        if (tempPictureIndexs[currentElement - 1] == 3)
+        if (shownPictureIndexs[currentElement - 1] == 3)
         {
             // Takes apart a four-digit code; for example 4578 gives thousands=4, hundreds=5, tens=7,
             // units=8. A leading zero such as "0123" still gives 0,1,2,3.
