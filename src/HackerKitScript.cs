@@ -60,8 +60,8 @@ public class HackerKitScript : MonoBehaviour {
 	private GameObject target;
 	private List<Transform> blocks = new List<Transform>();
 	/// <summary>
-	/// Must match the 0.355 spacing used in setBlock, setTarget and setMarker, or the sliding
-	/// marker drifts off the cell centres.
+	/// The 0.355 spacing between cell centres, used by setBlock, setTarget and setMarker and by
+	/// the sliding marker.
 	/// </summary>
 	private float blockDelta = 0.355f;
 	
@@ -821,8 +821,8 @@ public class HackerKitScript : MonoBehaviour {
 	}
 	
 	private void setTarget(int x, int y) {
-		currentX = x * 0.355f + deltaX;
-		currentY = y * 0.355f + deltaY;
+		currentX = x * blockDelta + deltaX;
+		currentY = y * blockDelta + deltaY;
 		
 		target = Instantiate(Resources.Load("HackerBlock"), new Vector3(NormalDigit(currentX), currentY, 0), transform.rotation) as GameObject;
 		target.transform.localPosition = new Vector2(currentX, currentY);
@@ -831,8 +831,8 @@ public class HackerKitScript : MonoBehaviour {
 		target.GetComponent<HackerBlock>().setBlock(1);
 	}
 	private void setBlock(int x, int y) {
-		float blockX = x * 0.355f + deltaX;
-		float blockY = y * 0.355f + deltaY;
+		float blockX = x * blockDelta + deltaX;
+		float blockY = y * blockDelta + deltaY;
 		
 		GameObject block = Instantiate(Resources.Load("HackerBlock"), new Vector3(NormalDigit(blockX), blockY, 0), transform.rotation) as GameObject;
 		block.transform.localPosition = new Vector2(blockX, blockY);
@@ -842,8 +842,8 @@ public class HackerKitScript : MonoBehaviour {
 		blocks.Add(block.transform);
 	}
 	private void setMarker(int x, int y) {
-		_markerPosX = x * 0.355f + deltaX;
-		_markerPosY = y * 0.355f + deltaY;
+		_markerPosX = x * blockDelta + deltaX;
+		_markerPosY = y * blockDelta + deltaY;
 		marker = Instantiate(Resources.Load("HackerBlock"), new Vector3(NormalDigit(_markerPosX), _markerPosY, 0), transform.rotation) as GameObject;
 		marker.transform.localPosition = new Vector2(_markerPosX, _markerPosY);
 		marker.transform.parent = gameObject.transform;
