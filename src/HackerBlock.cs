@@ -7,22 +7,22 @@ using System.Collections.Generic;
 /// </summary>
 public class HackerBlock : MonoBehaviour {
 
-	private SpriteRenderer alpha;
-	private float deltaAlpha;
+	private SpriteRenderer spriteRenderer;
+	private float alpha;
 	public List<Sprite> block_sprites = new List<Sprite>();
 
 	void Start () {
-		alpha = gameObject.GetComponent<SpriteRenderer>();
-		deltaAlpha = 1;
+		spriteRenderer = gameObject.GetComponent<SpriteRenderer>();
+		alpha = 1;
 	}
 	
 	void Update () {
 		if(name == "markerAlpha"){
 			// Fades about 0.03 per frame, so a trail copy vanishes after roughly 34 frames
 			// regardless of frame rate.
-			deltaAlpha -= 0.03f;
-			alpha.color = new Color(1,1,1,deltaAlpha);
-			if(deltaAlpha <= 0){
+			alpha -= 0.03f;
+			spriteRenderer.color = new Color(1,1,1,alpha);
+			if(alpha <= 0){
 				Destroy(gameObject);
 			}
 		}
