@@ -38,7 +38,7 @@ public class PadlockScript : MonoBehaviour
     public Sprite lockclick;
     private BobScript bob;
     private int padlockLevel = 1;
-    private int tryCount = 0;
+    private int holeIndex = 0;
 
     void Start()
     {
@@ -98,9 +98,9 @@ public class PadlockScript : MonoBehaviour
                     isBlocked = true;
                     if (padlockLevel == 2)
                     {
-                        // On a two-hole lock the first press moves tryCount to 2, and the check
+                        // On a two-hole lock the first press moves holeIndex to 2, and the check
                         // below then tests hole 1 before the pick moves on.
-                        tryCount = 2;
+                        holeIndex = 2;
                     }
                 }
                 if (hit.collider.name == "closeComputer")
@@ -135,7 +135,7 @@ public class PadlockScript : MonoBehaviour
                 isBlocked = true;
                 if (padlockLevel == 2)
                 {
-                    tryCount = 2;
+                    holeIndex = 2;
                 }
             }
 
@@ -144,28 +144,28 @@ public class PadlockScript : MonoBehaviour
                 holeTimer -= Time.deltaTime;
                 // The manual step and the automatic drift both keep the hole inside ±1.2
                 // (lockholeDelta); a step that would cross the limit is skipped, not clamped.
-                if (rightKey && lockhole[tryCount].position.x + lockholeSpeedManual < lockholeDelta)
+                if (rightKey && lockhole[holeIndex].position.x + lockholeSpeedManual < lockholeDelta)
                 {
-                    lockhole[tryCount].position = new Vector2(lockhole[tryCount].position.x + lockholeSpeedManual, lockhole[tryCount].position.y);
+                    lockhole[holeIndex].position = new Vector2(lockhole[holeIndex].position.x + lockholeSpeedManual, lockhole[holeIndex].position.y);
                 }
-                if (leftKey && lockhole[tryCount].position.x - lockholeSpeedManual > -lockholeDelta)
+                if (leftKey && lockhole[holeIndex].position.x - lockholeSpeedManual > -lockholeDelta)
                 {
-                    lockhole[tryCount].position = new Vector2(lockhole[tryCount].position.x - lockholeSpeedManual, lockhole[tryCount].position.y);
+                    lockhole[holeIndex].position = new Vector2(lockhole[holeIndex].position.x - lockholeSpeedManual, lockhole[holeIndex].position.y);
                 }
                 // Drift is applied per frame without deltaTime, so its speed depends on frame
                 // rate.
                 if (signHoleX > 0)
                 {
-                    if (lockhole[tryCount].position.x + lockholeSpeed < lockholeDelta)
+                    if (lockhole[holeIndex].position.x + lockholeSpeed < lockholeDelta)
                     {
-                        lockhole[tryCount].position = new Vector2(lockhole[tryCount].position.x + lockholeSpeed, lockhole[tryCount].position.y);
+                        lockhole[holeIndex].position = new Vector2(lockhole[holeIndex].position.x + lockholeSpeed, lockhole[holeIndex].position.y);
                     }
                 }
                 else
                 {
-                    if (lockhole[tryCount].position.x - lockholeSpeed > -lockholeDelta)
+                    if (lockhole[holeIndex].position.x - lockholeSpeed > -lockholeDelta)
                     {
-                        lockhole[tryCount].position = new Vector2(lockhole[tryCount].position.x - lockholeSpeed, lockhole[tryCount].position.y);
+                        lockhole[holeIndex].position = new Vector2(lockhole[holeIndex].position.x - lockholeSpeed, lockhole[holeIndex].position.y);
                     }
                 }
                 if (holeTimer <= 0)
@@ -189,7 +189,7 @@ public class PadlockScript : MonoBehaviour
             if (padlockLevel == 1)
             {
                 // Success window: the hole must be within 0.13 of x = 0.
-                if (Mathf.Abs(lockhole[tryCount].position.x) < 0.13f)
+                if (Mathf.Abs(lockhole[holeIndex].position.x) < 0.13f)
                 {
                     status = "done";
                     endPosY = -0.7f;
@@ -205,9 +205,9 @@ public class PadlockScript : MonoBehaviour
             {
                 // Single & is a non-short-circuit logical AND on bools; both sides are always
                 // evaluated.
-                if ((tryCount == 2 & status == "locked") == true)
+                if ((holeIndex == 2 & status == "locked") == true)
                 {
-                    if (Mathf.Abs(lockhole[tryCount - 1].position.x) < 0.13f)
+                    if (Mathf.Abs(lockhole[holeIndex - 1].position.x) < 0.13f)
                     {
                         endPosY = -1.55f;
                         // Unblocking lets the player steer hole 2 after the first success; status
@@ -225,7 +225,7 @@ public class PadlockScript : MonoBehaviour
                 }
                 else if (status == "waitForSecond")
                 {
-                    if (Mathf.Abs(lockhole[tryCount].position.x) < 0.13f)
+                    if (Mathf.Abs(lockhole[holeIndex].position.x) < 0.13f)
                     {
                         status = "done";
                         endPosY = -0.7f;
@@ -349,7 +349,7 @@ public class PadlockScript : MonoBehaviour
         {
             padlockLevel = padLevel;
             // Level 2 starts on hole 1 and hides hole 0.
-            tryCount = 1;
+            holeIndex = 1;
             lockhole[0].GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
         }
     }
