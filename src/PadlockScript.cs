@@ -327,10 +327,10 @@ public class PadlockScript : MonoBehaviour
     /// Must be called before the first Update: it sets the level and the starting hole index that
     /// Update reads.
     /// </summary>
-    public void addDoorName(string doorName, string cpName, int padLevel, bool withoutTip = true)
+    public void addDoorName(string doorName, string padlockName, int padLevel, bool withoutTip = true)
     {
         door_name = doorName;
-        padlock_name = cpName;
+        padlock_name = padlockName;
         if (withoutTip == true)
         {
             Destroy(GameObject.Find("padlockTip"));
