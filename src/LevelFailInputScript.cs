@@ -41,7 +41,7 @@ public class LevelFailInputScript : MonoBehaviour {
 			}
 
 			if (hit.collider.name == "restartButton") {
-				((Collider2D)hit.collider).gameObject.GetComponent<ButtonScript>().playClick();
+				hit.collider.gameObject.GetComponent<ButtonScript>().playClick();
 
 				GameObject.Find("failBackground").GetComponent<SpriteRenderer>().color = new Color(0, 0, 0, 1);
 				GameObject.Find ("restartButton").GetComponent<SpriteRenderer> ().color = new Color(1, 1, 1, 0);
