@@ -25,8 +25,8 @@ public class ButtonScript : MonoBehaviour
     public bool changeSprites = false;
     public bool costumeButton = false;
     public int costumeNumber = 0;
-    Sprite tempButtonUp;
-    Sprite tempButtonDown;
+    Sprite savedButtonUp;
+    Sprite savedButtonDown;
     float grayCoef = 0.5f;
     public bool notClickable = false;
 
@@ -36,8 +36,8 @@ public class ButtonScript : MonoBehaviour
         buttonSprite = GetComponent<SpriteRenderer>();
         guiCamera = GameObject.Find("MainCamera").GetComponent<Camera>();
 
-        tempButtonUp     = buttonUpSprite;
-        tempButtonDown   = buttonDownSprite;
+        savedButtonUp    = buttonUpSprite;
+        savedButtonDown  = buttonDownSprite;
     }
 
     //this function has 2 features - 1 it updates the shop and costume button sprites depending on the money
@@ -268,8 +268,8 @@ public class ButtonScript : MonoBehaviour
     	}
     	else
     	{
-	    	buttonUpSprite   = tempButtonUp;
-	    	buttonDownSprite = tempButtonDown; 
+	    	buttonUpSprite   = savedButtonUp;
+	    	buttonDownSprite = savedButtonDown; 
     	}
 
      	buttonSprite.sprite = buttonUpSprite;
