@@ -259,9 +259,9 @@ public class ButtonScript : MonoBehaviour
     /// true shows buttonLack for both states; false restores the sprites saved in Start. Either way
     /// the up image is shown at once.
     /// </summary>
-    void changeCostumeButton(bool cb)
+    void changeCostumeButton(bool showLack)
     {
-    	if(cb)
+    	if(showLack)
     	{
     		buttonUpSprite = buttonLack;
     		buttonDownSprite = buttonLack;
@@ -276,13 +276,13 @@ public class ButtonScript : MonoBehaviour
     }
 
     /// <summary>
-    /// cs picks the put-on pair over the current up/down pair; pressed picks the down image. Update
+    /// putOn picks the put-on pair over the current up/down pair; pressed picks the down image. Update
     /// calls this with false every frame on affordable shop buttons, which resets any pressed image
     /// that frame.
     /// </summary>
-    public void changeSpritesManual(bool cs, bool pressed = false)
+    public void changeSpritesManual(bool putOn, bool pressed = false)
     {
-    	changeSprites = cs;
+    	changeSprites = putOn;
 
         if(!pressed)
         {
