@@ -17,10 +17,10 @@ public class BobRoomInputManagerScript : MonoBehaviour {
 
 	public string[] 							costumeDescText;
 
-	private Text 								priceText1;
-	private Text 								priceText2;
-	private Text 								priceText3;
-	private Text 								priceText4;
+	private Text 								costumeText1;
+	private Text 								costumeText2;
+	private Text 								costumeText3;
+	private Text 								costumeText4;
 
 	private Text 								costumePriceText1;
 	private Text 								costumePriceText2;
@@ -119,10 +119,10 @@ public class BobRoomInputManagerScript : MonoBehaviour {
 
 		confirmPrice 				= GameObject.Find("costumeConfirmPrice").GetComponent<Text>();
 
-		priceText1 					= GameObject.Find("costumeText1").GetComponent<Text>();
-		priceText2 					= GameObject.Find("costumeText2").GetComponent<Text>();
-		priceText3 					= GameObject.Find("costumeText3").GetComponent<Text>();
-		priceText4 					= GameObject.Find("costumeText4").GetComponent<Text>();
+		costumeText1 				= GameObject.Find("costumeText1").GetComponent<Text>();
+		costumeText2 				= GameObject.Find("costumeText2").GetComponent<Text>();
+		costumeText3 				= GameObject.Find("costumeText3").GetComponent<Text>();
+		costumeText4 				= GameObject.Find("costumeText4").GetComponent<Text>();
 
 		costumePriceText1 			= GameObject.Find("costumePriceText1").GetComponent<Text>();
 		costumePriceText2 			= GameObject.Find("costumePriceText2").GetComponent<Text>();
@@ -484,7 +484,7 @@ public class BobRoomInputManagerScript : MonoBehaviour {
 		// franceFirstCostumes decides whether a slot shows anything. Empty slots are renamed
 		// "empty", untagged and hidden, so taps cannot reach them.
 		if( GlobalGameSettings.SharedInstance.franceFirstCostumes[ currentPosInCostumeList - 1 ] == 1 ) {
-			priceText1.text = costumeDescText[ currentPosInCostumeList - 1 ];
+			costumeText1.text = costumeDescText[ currentPosInCostumeList - 1 ];
 			// The new name is what the tap handler parses back into a costume number.
 			costumeButton1.name = "costumeButton" + currentPosInCostumeList;
 			costumeButton1.GetComponent<ButtonScript>().costumeNumber = currentPosInCostumeList;
@@ -497,14 +497,14 @@ public class BobRoomInputManagerScript : MonoBehaviour {
 			costumeButton1.tag = "Robot";
 			costumeButton1.SetActive( true );
 		} else {
-			priceText1.text = string.Empty;
+			costumeText1.text = string.Empty;
 			costumeButton1.name = "empty";
 			costumeButton1.SetActive( false );
 			costumeButton1.tag = "Untagged";
 			costumePriceText1.text = string.Empty;
 		}
 		if( GlobalGameSettings.SharedInstance.franceFirstCostumes[ currentPosInCostumeList ] == 1 ) {
-			priceText2.text = costumeDescText[ currentPosInCostumeList ];
+			costumeText2.text = costumeDescText[ currentPosInCostumeList ];
 			costumeButton2.name = "costumeButton" + ( currentPosInCostumeList + 1 );
 			costumeButton2.GetComponent<ButtonScript>().costumeNumber = currentPosInCostumeList + 1;
 
@@ -516,14 +516,14 @@ public class BobRoomInputManagerScript : MonoBehaviour {
 			costumeButton2.tag = "Robot";
 			costumeButton2.SetActive( true );
 		} else {
-			priceText2.text = string.Empty;
+			costumeText2.text = string.Empty;
 			costumeButton2.name = "empty";
 			costumeButton2.SetActive( false );
 			costumeButton2.tag = "Untagged";
 			costumePriceText2.text = string.Empty;
 		}
 		if( GlobalGameSettings.SharedInstance.franceFirstCostumes[ currentPosInCostumeList + 1 ] == 1 ) {
-			priceText3.text = costumeDescText[ currentPosInCostumeList + 1 ];
+			costumeText3.text = costumeDescText[ currentPosInCostumeList + 1 ];
 			costumeButton3.name = "costumeButton" + ( currentPosInCostumeList + 2 );
 			costumeButton3.GetComponent<ButtonScript>().costumeNumber = currentPosInCostumeList + 2;
 			if( GlobalGameSettings.SharedInstance.franceCostumes[ currentPosInCostumeList + 1 ] == 0 ) {
@@ -534,14 +534,14 @@ public class BobRoomInputManagerScript : MonoBehaviour {
 			costumeButton3.tag = "Robot";
 			costumeButton3.SetActive( true );
 		} else {
-			priceText3.text = string.Empty;
+			costumeText3.text = string.Empty;
 			costumeButton3.name = "empty";
 			costumeButton3.SetActive( false );
 			costumeButton3.tag = "Untagged";
 			costumePriceText3.text = string.Empty;
 		}
 		if( GlobalGameSettings.SharedInstance.franceFirstCostumes[ currentPosInCostumeList + 2 ] == 1 ) {
-			priceText4.text = costumeDescText[ currentPosInCostumeList + 2 ];
+			costumeText4.text = costumeDescText[ currentPosInCostumeList + 2 ];
 			costumeButton4.name = "costumeButton" + ( currentPosInCostumeList + 3 );
 			costumeButton4.GetComponent<ButtonScript>().costumeNumber = currentPosInCostumeList + 3;
 			if( GlobalGameSettings.SharedInstance.franceCostumes[ currentPosInCostumeList + 2 ] == 0 ) {
@@ -552,7 +552,7 @@ public class BobRoomInputManagerScript : MonoBehaviour {
 			costumeButton4.tag = "Robot";
 			costumeButton4.SetActive( true );
 		} else {
-			priceText4.text = string.Empty;
+			costumeText4.text = string.Empty;
 			costumeButton4.name = "empty";
 			costumeButton4.SetActive( false );
 			costumeButton4.tag = "Untagged";
