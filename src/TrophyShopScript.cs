@@ -25,7 +25,7 @@ public class TrophyShopScript : MonoBehaviour {
 	private SpriteRenderer trophyPodium1, trophyPodium2, trophyPodium3; //sprites of podiums
 	private SpriteRenderer trophyOnPodium1, trophyOnPodium2, trophyOnPodium3; //sprites of trophies on podiums
 	private Transform Podiums;
-	private TrophyInRoomScript trophiesInStorage;
+	private TrophyInRoomScript trophiesInRoom;
 	private GameObject toExposition;
 	private ButtonScript toExpositionButton;
 	private Transform trophySlotRemove1, trophySlotRemove2, trophySlotRemove3;
@@ -73,7 +73,7 @@ public class TrophyShopScript : MonoBehaviour {
 		trophyPodium2 = GameObject.Find("trophyPodium2").GetComponent<SpriteRenderer>();
 		trophyPodium3 = GameObject.Find("trophyPodium3").GetComponent<SpriteRenderer>();
 		Podiums = GameObject.Find("Podiums").transform;
-		trophiesInStorage = GameObject.Find("Trophies").GetComponent<TrophyInRoomScript>();
+		trophiesInRoom = GameObject.Find("Trophies").GetComponent<TrophyInRoomScript>();
 		toExposition = GameObject.Find ("toExposition");
 		toExpositionButton = toExposition.GetComponent<ButtonScript>();
 		trophySlotRemove1 = GameObject.Find ("trophySlotRemove1").transform;
@@ -347,10 +347,10 @@ public class TrophyShopScript : MonoBehaviour {
 				}
 			}
 
-			// trophiesInStorage (the room view) is refreshed before this script's own storage
+			// trophiesInRoom (the room view) is refreshed before this script's own storage
 			// refresh, which is the step that packs the array.
 			refreshExpositionButton();
-			trophiesInStorage.refreshTrophiesInStorage();
+			trophiesInRoom.refreshTrophiesInStorage();
 			refreshShowcase();
 			refreshSelectedTrophy();
 			refreshTrophiesInStorage();
