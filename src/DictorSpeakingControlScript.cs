@@ -28,7 +28,7 @@ public class DictorSpeakingControlScript : MonoBehaviour
     	commonTimer -= Time.deltaTime;
     	if (commonTimer <= 0) {
     		commonTimer = Mathf.Infinity;
-    		GameObject scoresPrefab = Instantiate(Resources.Load("TVScore"), new Vector3(-0.3f,1.3f,0), transform.rotation) as GameObject;
+    		Instantiate(Resources.Load("TVScore"), new Vector3(-0.3f,1.3f,0), transform.rotation);
     		Destroy(tvBack);
     	}
 

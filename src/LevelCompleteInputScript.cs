@@ -54,7 +54,7 @@ public class LevelCompleteInputScript : MonoBehaviour {
 			trophyTimer -= Time.deltaTime;
 			if (trophyTimer <= 0) {
 				currentScreen = "scores";
-				GameObject TV = Instantiate(Resources.Load("TVScore"), new Vector3(-0.3f, 1.3f, 0f), transform.rotation) as GameObject;
+				Instantiate(Resources.Load("TVScore"), new Vector3(-0.3f, 1.3f, 0f), transform.rotation);
 				Destroy(GameObject.Find ("StolenTrophy"));
 			}
 		}
