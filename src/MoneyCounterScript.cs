@@ -89,37 +89,37 @@ public class MoneyCounterScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The score must be between 0 and 999,999; a higher value gives s5 above 9 and falls outside
+	/// The score must be between 0 and 999,999; a higher value gives hundredThousands above 9 and falls outside
 	/// digits.
 	/// </summary>
 	public void showScore(int score){
 		bool startShow = false;
 		// Resetting first keeps the centring shifts below from adding up across calls.
 		transform.localPosition = startPos;
-		int s1;
-		int s2;
-		int s3;
-		int s4;
-		int s5;
+		int tens;
+		int hundreds;
+		int thousands;
+		int tenThousands;
+		int hundredThousands;
 		
-		// s5 s4 s3 s2 s1
-		s5 = score / 100000;
-		s4 = (score - (s5*100000))/10000;
-		s3 = (score - (s5*100000 + s4*10000))/1000;
-		s2 = (score - (s5*100000 + s4*10000 + s3*1000))/100;
-		s1 = (score - (s5*100000 + s4*10000 + s3*1000 + s2*100))/10;
-		int s0 = score - (s5*100000 + s4*10000 + s3*1000 + s2*100 + s1*10);
+		// hundredThousands tenThousands thousands hundreds tens
+		hundredThousands = score / 100000;
+		tenThousands = (score - (hundredThousands*100000))/10000;
+		thousands = (score - (hundredThousands*100000 + tenThousands*10000))/1000;
+		hundreds = (score - (hundredThousands*100000 + tenThousands*10000 + thousands*1000))/100;
+		tens = (score - (hundredThousands*100000 + tenThousands*10000 + thousands*1000 + hundreds*100))/10;
+		int ones = score - (hundredThousands*100000 + tenThousands*10000 + thousands*1000 + hundreds*100 + tens*10);
 		
 		// Leading zeros are hidden; once a non-zero digit shows, every lower digit shows, zeros
 		// included. mdc1 is never hidden here.
-		if (s5==0){
+		if (hundredThousands==0){
 			mdc6.color = new Color(1f,1f,1f,0.0f);
 		} else{
 			mdc6.color = new Color(1f,1f,1f,1.0f);
 			startShow = true;
 		}
 
-		if (s4==0 && !startShow){
+		if (tenThousands==0 && !startShow){
 			mdc5.color = new Color(1f,1f,1f,0.0f);
 		} else{
 			// The total counter moves right 0.08 for each visible digit from mdc5 to mdc2, so
@@ -131,7 +131,7 @@ public class MoneyCounterScript : MonoBehaviour {
 			startShow = true;
 		}
 
-		if (s3==0 && !startShow){
+		if (thousands==0 && !startShow){
 			mdc4.color = new Color(1f,1f,1f,0.0f);
 		} else{
 			if (isTotalMoneyCounter){
@@ -141,7 +141,7 @@ public class MoneyCounterScript : MonoBehaviour {
 			startShow = true;
 		}
 
-		if (s2==0 && !startShow){
+		if (hundreds==0 && !startShow){
 			mdc3.color = new Color(1f,1f,1f,0.0f);
 		} else{
 			if (isTotalMoneyCounter){
@@ -151,7 +151,7 @@ public class MoneyCounterScript : MonoBehaviour {
 			startShow = true;
 		}
 
-		if (s1==0 && !startShow){
+		if (tens==0 && !startShow){
 			mdc2.color = new Color(1f,1f,1f,0.0f);
 		} else{
 			if (isTotalMoneyCounter){
@@ -161,11 +161,11 @@ public class MoneyCounterScript : MonoBehaviour {
 			startShow = true;
 		}
 
-		mdc6.sprite = digits[s5];
-		mdc5.sprite = digits[s4];
-		mdc4.sprite = digits[s3];
-		mdc3.sprite = digits[s2];
-		mdc2.sprite = digits[s1];
-		mdc1.sprite = digits[s0];
+		mdc6.sprite = digits[hundredThousands];
+		mdc5.sprite = digits[tenThousands];
+		mdc4.sprite = digits[thousands];
+		mdc3.sprite = digits[hundreds];
+		mdc2.sprite = digits[tens];
+		mdc1.sprite = digits[ones];
 	}
 }
