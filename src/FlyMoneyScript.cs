@@ -119,46 +119,46 @@ public class FlyMoneyScript : MonoBehaviour
     {
         int currentMoney = GlobalGameSettings.SharedInstance.levelMoney;
         string resultStr = string.Empty;
-        int ModCount;
-        int ModCount2;
-        int ModCount3;
+        int ones;
+        int tens;
+        int hundreds;
         // Splits the value into four digits, for example 1205 becomes "1205"; values of 10000 and
         // up produce more than four characters.
-        int val1 = currentMoney / 1000;
-        ModCount3 = (currentMoney - (val1 * 1000)) / 100;
-        ModCount2 = (currentMoney - ((val1 * 1000)+(ModCount3*100))) / 10;
-        ModCount = currentMoney - ((val1 * 1000) + (ModCount3 * 100) + (ModCount2 * 10));
+        int thousands = currentMoney / 1000;
+        hundreds = (currentMoney - (thousands * 1000)) / 100;
+        tens = (currentMoney - ((thousands * 1000)+(hundreds*100))) / 10;
+        ones = currentMoney - ((thousands * 1000) + (hundreds * 100) + (tens * 10));
 
-        if (val1 > 0)
+        if (thousands > 0)
         {
-            resultStr += val1;
+            resultStr += thousands;
         }
         else
         {
             resultStr += "0";
         }
 
-        if (ModCount3>0)
+        if (hundreds>0)
             {
-            resultStr += ModCount3;
+            resultStr += hundreds;
             }
             else
             {
             resultStr += "0";
             }
 
-        if (ModCount2>0)
+        if (tens>0)
         {
-            resultStr += ModCount2;
+            resultStr += tens;
         }
         else
         {
             resultStr += "0";
         }
 
-        if (ModCount > 0)
+        if (ones > 0)
         {
-            resultStr += ModCount;
+            resultStr += ones;
         }
         else
         {
