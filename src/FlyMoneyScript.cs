@@ -100,17 +100,16 @@ public class FlyMoneyScript : MonoBehaviour
     {
         // Both bonuses are taken from the base amount, not compounded; for example 100 with a
         // coefficient of 0.5 on each gives 200.
-        float tmpAmount = (float)amount;
         money = amount;
 
         if (GlobalGameSettings.SharedInstance.checkTrophyInSlots(12) == true )
         {
-            money += Mathf.RoundToInt(tmpAmount * GlobalGameSettings.SharedInstance.goldBarCoef);
+            money += Mathf.RoundToInt(amount * GlobalGameSettings.SharedInstance.goldBarCoef);
         }
 
         if (GlobalGameSettings.SharedInstance.skin9LupenMoreMoney == true)
         {
-            money += Mathf.RoundToInt(tmpAmount * GlobalGameSettings.SharedInstance.moreMoneyCoef);
+            money += Mathf.RoundToInt(amount * GlobalGameSettings.SharedInstance.moreMoneyCoef);
         }
     }
 
