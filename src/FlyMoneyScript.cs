@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class FlyMoneyScript : MonoBehaviour
 {
-    SpriteRenderer moneyColor; 
+    SpriteRenderer moneyRenderer; 
     Vector3 endPoint;
     float rastX;
     float rastY;
@@ -16,13 +16,13 @@ public class FlyMoneyScript : MonoBehaviour
     float showSpeed = 0.02f;
     string status = "up";
     int money;
-    MoneyCounterScript moneyText;
+    MoneyCounterScript moneyCounter;
 
     void Start()
     {
-        moneyColor = GetComponent<SpriteRenderer>();
+        moneyRenderer = GetComponent<SpriteRenderer>();
         endPoint = GameObject.Find("FlyMoneyGUI").transform.position;
-        moneyText = GameObject.Find("MoneyCounter").GetComponent<MoneyCounterScript>();
+        moneyCounter = GameObject.Find("MoneyCounter").GetComponent<MoneyCounterScript>();
     }
 
     /// <summary>
@@ -81,7 +81,7 @@ public class FlyMoneyScript : MonoBehaviour
         {
             // Alpha drops only 0.04 over the whole flight, so the coin stays almost fully visible
             // until it is destroyed.
-            moneyColor.color = new Color(1, 1, 1, moneyColor.color.a-0.001f);
+            moneyRenderer.color = new Color(1, 1, 1, moneyRenderer.color.a-0.001f);
             deltaColor -= 0.025f;
             transform.position = new Vector3(transform.position.x + deltaX, transform.position.y + deltaY, transform.position.z);
             if (deltaColor < 0)
@@ -89,7 +89,7 @@ public class FlyMoneyScript : MonoBehaviour
                 // Money is added only when the flight ends, so destroying the coin earlier loses
                 // the amount.
                 GlobalGameSettings.SharedInstance.levelMoney += money;
-                moneyText.setScore(money);
+                moneyCounter.setScore(money);
                 Destroy(gameObject);
             }
         }

@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 public class FlyTrophyScript : MonoBehaviour
 {
     //рендерер трофея
-    SpriteRenderer moneyColor;
+    SpriteRenderer trophyRenderer;
     //конечный пинт движения
     Vector3 endPoint;
     //растояния по х
@@ -32,7 +32,7 @@ public class FlyTrophyScript : MonoBehaviour
     void Start ()
     {
         //компонент рендерера трофея и конечная точка - положение бара с трофеями      
-        moneyColor = GetComponent<SpriteRenderer>();
+        trophyRenderer = GetComponent<SpriteRenderer>();
         // The end point is a fixed world position, not read from the scene.
         endPoint = new Vector3(-0.98f,3.52f, 0);
 
@@ -40,77 +40,77 @@ public class FlyTrophyScript : MonoBehaviour
         if (Application.loadedLevelName == "Level0")
         {
             // The trophies list must hold at least 16 sprites, because index 15 is used below.
-            moneyColor.sprite = trophies[14];
+            trophyRenderer.sprite = trophies[14];
         }
         //Устанавливаем трофей из карты
         if (Application.loadedLevelName == "Russia1")
         {
-            moneyColor.sprite = trophies[15];
+            trophyRenderer.sprite = trophies[15];
         }
         //Устанавливаем трофеи для каждого уровня
         if (Application.loadedLevelName == "France1")
         {
-            moneyColor.sprite = trophies[1];
+            trophyRenderer.sprite = trophies[1];
             GlobalGameSettings.SharedInstance.currentLevelTrophy = 1;
         }
         if (Application.loadedLevelName == "France2")
  		{
- 			moneyColor.sprite = trophies[2];
+ 			trophyRenderer.sprite = trophies[2];
             GlobalGameSettings.SharedInstance.currentLevelTrophy = 2;
         }
         if (Application.loadedLevelName == "France3")
  		{
- 			moneyColor.sprite = trophies[3];
+ 			trophyRenderer.sprite = trophies[3];
             GlobalGameSettings.SharedInstance.currentLevelTrophy = 3;
         }
         if (Application.loadedLevelName == "France4")
  		{
- 			moneyColor.sprite = trophies[4];
+ 			trophyRenderer.sprite = trophies[4];
             GlobalGameSettings.SharedInstance.currentLevelTrophy = 4;
         }
         if (Application.loadedLevelName == "France5")
  		{
- 			moneyColor.sprite = trophies[5];
+ 			trophyRenderer.sprite = trophies[5];
             GlobalGameSettings.SharedInstance.currentLevelTrophy = 5;
         }
         if (Application.loadedLevelName == "France6")
  		{
- 			moneyColor.sprite = trophies[6];
+ 			trophyRenderer.sprite = trophies[6];
             GlobalGameSettings.SharedInstance.currentLevelTrophy = 6;
         }
         if (Application.loadedLevelName == "France7")
  		{
- 			moneyColor.sprite = trophies[7];
+ 			trophyRenderer.sprite = trophies[7];
             GlobalGameSettings.SharedInstance.currentLevelTrophy = 7;
         }
         if (Application.loadedLevelName == "France8")
  		{
- 			moneyColor.sprite = trophies[8];
+ 			trophyRenderer.sprite = trophies[8];
             GlobalGameSettings.SharedInstance.currentLevelTrophy = 8;
         }
         if (Application.loadedLevelName == "France9")
  		{
- 			moneyColor.sprite = trophies[9];
+ 			trophyRenderer.sprite = trophies[9];
             GlobalGameSettings.SharedInstance.currentLevelTrophy = 9;
         }
         if (Application.loadedLevelName == "France10")
  		{
- 			moneyColor.sprite = trophies[10];
+ 			trophyRenderer.sprite = trophies[10];
             GlobalGameSettings.SharedInstance.currentLevelTrophy = 10;
         }
         if (Application.loadedLevelName == "France11")
  		{
- 			moneyColor.sprite = trophies[11];
+ 			trophyRenderer.sprite = trophies[11];
             GlobalGameSettings.SharedInstance.currentLevelTrophy = 11;
         }
         if (Application.loadedLevelName == "France12")
  		{
- 			moneyColor.sprite = trophies[12];
+ 			trophyRenderer.sprite = trophies[12];
             GlobalGameSettings.SharedInstance.currentLevelTrophy = 12;
         }
         if (Application.loadedLevelName == "France13")
  		{
- 			moneyColor.sprite = trophies[13];
+ 			trophyRenderer.sprite = trophies[13];
             GlobalGameSettings.SharedInstance.currentLevelTrophy = 13;
         }
     }
