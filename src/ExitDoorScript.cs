@@ -254,18 +254,18 @@ public string whereToSlide;
 	IEnumerator MoveMapElementBy (Transform element,float moveX,float moveY,float time,float delay)
 	{
 		yield return new WaitForSeconds (delay);
-		float rate = 0.0f;
-		// time must be nonzero; rate can pass 1 on the last frame, and Lerp clamps it so the
+		float fraction = 0.0f;
+		// time must be nonzero; fraction can pass 1 on the last frame, and Lerp clamps it so the
 		// element stops exactly at dest.
-		float reverseT = 1.0f / time;
+		float rate = 1.0f / time;
 		Vector3 startPos = element.localPosition;
 		var dest = startPos;
 		dest.x += moveX;
 		dest.y += moveY;
-		while (rate < 1.0f)
+		while (fraction < 1.0f)
 		{
-			rate += Time.deltaTime * reverseT;
-			element.localPosition = Vector3.Lerp (startPos, dest, rate);
+			fraction += Time.deltaTime * rate;
+			element.localPosition = Vector3.Lerp (startPos, dest, fraction);
 			yield return 0;
 		}
 	}

@@ -178,23 +178,23 @@ public class LevelTargetScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Moves an element by a fixed offset in local space over the given time; i may overshoot 1 on
+    /// Moves an element by a fixed offset in local space over the given time; fraction may overshoot 1 on
     /// the last frame, and Vector3.Lerp clamps it to the end point.
     /// </summary>
     IEnumerator MoveMapElementBy(Transform element, float moveX, float moveY, float time, float delay)
     {
         yield return new WaitForSeconds(delay);
-        float i = 0.0f;
+        float fraction = 0.0f;
         // A time of zero would make the rate infinite; every caller here passes 0.3.
         float rate = 1.0f / time;
         Vector3 startPos = element.localPosition;
         Vector3 endPos = startPos;
         endPos.x += moveX;
         endPos.y += moveY;
-        while (i < 1.0f)
+        while (fraction < 1.0f)
         {
-            i += Time.deltaTime * rate;
-            element.localPosition = Vector3.Lerp(startPos, endPos, i);
+            fraction += Time.deltaTime * rate;
+            element.localPosition = Vector3.Lerp(startPos, endPos, fraction);
             yield return 0;
         }
     }
