@@ -138,11 +138,11 @@ public class ElevatorScript : MonoBehaviour
 		}
     }
     //Закрывает двери лифта
-    public void CloseDoors(string str)
+    public void CloseDoors(string whoCloses)
 	{
 		// Only the current rider, the string "none", or "detective" when the lift is empty may
 		// close the doors.
-		if(str == someOneInLift || str == "none" || (someOneInLift == "none" && str == "detective"))
+		if(whoCloses == someOneInLift || whoCloses == "none" || (someOneInLift == "none" && whoCloses == "detective"))
 		{
 			// A closed or closing lift is left alone, which avoids replaying the closing sound.
 			if(doorStatus == "opened" || doorStatus == "opening")
