@@ -61,10 +61,8 @@ public class ElevatorScript : MonoBehaviour
         {
             // Only the left door is tested; the right door moves in the same step, so both travel
             // together.
-            Vector3 leftDoorPosition = leftDoor.position;
-
             //если левая дверь еще не открылась то меняем ее позицию
-            if (leftDoorPosition.x > leftDoorOpen.x)
+            if (leftDoor.position.x > leftDoorOpen.x)
             {
                 //двигаем левую дверь на зарданное значение
                 leftDoor.position = new Vector2(leftDoor.position.x - doorsSpeed, leftDoor.position.y);
@@ -94,10 +92,8 @@ public class ElevatorScript : MonoBehaviour
         //если двери двигаются на закрытие
         if (closeDoor == true)
         {
-            Vector3 leftDoorPosition = leftDoor.position;
-
             //если левая дверь еще не закрылась то ставим ее на место
-            if (leftDoorPosition.x < leftDoorClose.x)
+            if (leftDoor.position.x < leftDoorClose.x)
             {
                 //левую дверь
                 leftDoor.position = new Vector2(leftDoor.position.x + doorsSpeed, leftDoor.position.y);
