@@ -144,9 +144,9 @@ public class IngameGadgetTopScript : MonoBehaviour {
 			GlobalGameSettings.SharedInstance.gadgetSlots [0] = gadgetNumber;
 			GlobalGameSettings.SharedInstance.gadgets [gadgetNumber - 1] = 0;
 		} else if (GlobalGameSettings.SharedInstance.gadgetSlots [0] > 0) {
-			int slot = GlobalGameSettings.SharedInstance.gadgetSlots [0];
+			int previousGadget = GlobalGameSettings.SharedInstance.gadgetSlots [0];
 			GlobalGameSettings.SharedInstance.gadgetSlots [0] = 0;
-			GlobalGameSettings.SharedInstance.gadgets [slot-1] = 1;
+			GlobalGameSettings.SharedInstance.gadgets [previousGadget-1] = 1;
 			GlobalGameSettings.SharedInstance.gadgetSlots [0] = gadgetNumber;
 			GlobalGameSettings.SharedInstance.gadgets [gadgetNumber - 1] = 0;
 		}
