@@ -683,12 +683,11 @@ public class BobScript : MonoBehaviour {
 			} else {
 					bobShadow.transform.position = new Vector2(transform.position.x, bobShadow.transform.position.y + elevatorSpeed * Time.deltaTime);
 			}
-			Vector3 check = bobShadow.transform.position;
 			// The shadow marker was placed 0.3 above Bob, so 0.3 is added back before comparing
 			// with the exit. The 0.1 window is wide enough not to be skipped. At the default 0.02
 			// s physics step, the marker moves 1.2 × 0.02 = 0.024 per step, or 0.0288 with the
 			// lift trophy.
-			if (Mathf.Abs(check.y+0.3f - stairExitCoor.y) < 0.1f) {
+			if (Mathf.Abs(bobShadow.transform.position.y+0.3f - stairExitCoor.y) < 0.1f) {
 				isElevated = false;
 				bobSprite.sortingLayerName = "background";
 				bobSprite.sortingOrder = -1;
@@ -769,9 +768,8 @@ public class BobScript : MonoBehaviour {
 		}
 
 		if (GlobalGameSettings.SharedInstance.mobileControl) {
-			Vector3 check = transform.position;
 			// On mobile, Bob stops once within 0.2 units of the tap target.
-			if (Mathf.Abs(check.x - cross.position.x) < 0.2f) {
+			if (Mathf.Abs(transform.position.x - cross.position.x) < 0.2f) {
 				leftKey = false;
 				rightKey = false;
 				cross.GetComponent<CrossScript>().hideCross();
@@ -799,8 +797,7 @@ public class BobScript : MonoBehaviour {
 					TipsMachine.HideTip ();
 				}
 
-				string stairName = objectNearBob.GetComponent<StairsScript>().exitStair.name;
-				stairNameGoIn = stairName;
+				stairNameGoIn = objectNearBob.GetComponent<StairsScript>().exitStair.name;
 				
 				bobInShadow = false;
 				body.simulated = true;
@@ -837,8 +834,7 @@ public class BobScript : MonoBehaviour {
 			if (objectNearBobName == "Elevators" && objectNearBob.GetComponent<ElevatorScript>().someOneInLift == "none") {
 				bobInShadow = false;
 				body.simulated = true;
-				string elevatorName = objectNearBob.name;
-				elevatorNameGoIn = elevatorName;
+				elevatorNameGoIn = objectNearBob.name;
 				
 				liftGoIn.setBusy("bob");
 				upKey = false;
@@ -952,8 +948,7 @@ public class BobScript : MonoBehaviour {
 			
 			//Если экран 6 нам нужнен гаджет - показываем наладки
 			if (objectNearBobName == "Padlocks") {	
-				Vector3 check = objectNearBob.transform.position;							
-				if (check.x > transform.position.x) {
+				if (objectNearBob.transform.position.x > transform.position.x) {
 					playerAnim.skeleton.FlipX = false;
 				} else {
 					playerAnim.skeleton.FlipX = true;
