@@ -2438,7 +2438,7 @@ public class BobScript : MonoBehaviour {
 	
 	
 	//скипаем запись о стэйре с тем же номером
-	private bool CheckSameStair (string str2) {
+	private bool CheckSameStair (string newName) {
 		
 		// During a rewind, nothing is recorded or removed.
 		if (rewind) {
@@ -2455,11 +2455,11 @@ public class BobScript : MonoBehaviour {
 			return true;
 		}
 		
-		string str1 = thisEvent[thisEvent.Count-1].name;
+		string lastName = thisEvent[thisEvent.Count-1].name;
 		// Names are compared by their last character only. For example, an object ending in 1
 		// pairs with another ending in 1, and going in and straight back drops the earlier record.
 		// The names must be non-empty, because Substring(Length - 1) throws on an empty string.
-		if (str1.Substring(str1.Length -1) == str2.Substring(str2.Length-1)) {
+		if (lastName.Substring(lastName.Length -1) == newName.Substring(newName.Length-1)) {
 			// All three lists and checkpointPos shrink together, which keeps checkpointPos equal
 			// to the list count minus one.
 			thisEvent.RemoveAt(thisEvent.Count-1);
@@ -2472,7 +2472,7 @@ public class BobScript : MonoBehaviour {
 		} 
 	}
 	
-	private bool CheckSameElevator (string str2) {
+	private bool CheckSameElevator (string newName) {
 		
 		if (rewind) {
 			return true;
@@ -2486,14 +2486,14 @@ public class BobScript : MonoBehaviour {
 			return true;
 		}
 		
-		string str1 = thisEvent[thisEvent.Count-1].name;
+		string lastName = thisEvent[thisEvent.Count-1].name;
 		
-		Debug.Log ("str1 " + str1);
+		Debug.Log ("str1 " + lastName);
 		
-		Debug.Log ("str2 " + str2);
+		Debug.Log ("str2 " + newName);
 		
 		// The same last-character pairing as CheckSameStair, applied to lift records.
-		if (str1.Substring(str1.Length -1) == str2.Substring(str2.Length-1)) {
+		if (lastName.Substring(lastName.Length -1) == newName.Substring(newName.Length-1)) {
 			thisEvent.RemoveAt(thisEvent.Count-1);
 			thisEventTags.RemoveAt(thisEventTags.Count-1);
 			checkPointsVec.RemoveAt(checkPointsVec.Count-1);
