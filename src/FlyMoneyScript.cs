@@ -10,7 +10,7 @@ public class FlyMoneyScript : MonoBehaviour
     Vector3 endPoint;
     float rastX;
     float rastY;
-    float deltaColor = 1.0f;
+    float phaseCountdown = 1.0f;
     float deltaX = 0.2f;
     float deltaY = 0.2f;
     float showSpeed = 0.02f;
@@ -41,10 +41,10 @@ public class FlyMoneyScript : MonoBehaviour
             transform.position = new Vector3(transform.position.x, transform.position.y + 0.05f, transform.position.z);
 
             //Через заданный период времени вычисляем расстояние до основной корзины хранения монет
-            deltaColor -= 0.1f;
-            if (deltaColor < 0)
+            phaseCountdown -= 0.1f;
+            if (phaseCountdown < 0)
             {
-                deltaColor = 1.0f;
+                phaseCountdown = 1.0f;
                 status = "delay";
 
                 rastX = Mathf.Abs(endPoint.x - transform.position.x);
@@ -70,10 +70,10 @@ public class FlyMoneyScript : MonoBehaviour
             gameObject.transform.localScale = new Vector3(gameObject.transform.localScale.x + showSpeed,
                             gameObject.transform.localScale.y + showSpeed, 1);
 
-            deltaColor -= 0.1f;
-            if (deltaColor < 0)
+            phaseCountdown -= 0.1f;
+            if (phaseCountdown < 0)
             {
-                deltaColor = 1.0f;
+                phaseCountdown = 1.0f;
                 status = "none";
             }
         }
@@ -82,9 +82,9 @@ public class FlyMoneyScript : MonoBehaviour
             // Alpha drops only 0.04 over the whole flight, so the coin stays almost fully visible
             // until it is destroyed.
             moneyRenderer.color = new Color(1, 1, 1, moneyRenderer.color.a-0.001f);
-            deltaColor -= 0.025f;
+            phaseCountdown -= 0.025f;
             transform.position = new Vector3(transform.position.x + deltaX, transform.position.y + deltaY, transform.position.z);
-            if (deltaColor < 0)
+            if (phaseCountdown < 0)
             {
                 // Money is added only when the flight ends, so destroying the coin earlier loses
                 // the amount.

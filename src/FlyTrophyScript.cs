@@ -15,7 +15,7 @@ public class FlyTrophyScript : MonoBehaviour
     float rastX;
     //растояния по у
     float rastY;
-    float deltaColor = 1.0f;
+    float phaseCountdown = 1.0f;
     float deltaX = 0.2f;
     float deltaY = 0.2f;
     float deltaScale = 1.0f;
@@ -129,7 +129,7 @@ public class FlyTrophyScript : MonoBehaviour
 
             if (deltaScale > 1.7f)
             {
-                deltaColor = 1.0f;
+                phaseCountdown = 1.0f;
                 status = "delay";
 
                 //вычисляем расстояние до конечных позицией
@@ -151,11 +151,11 @@ public class FlyTrophyScript : MonoBehaviour
         }
         else if (status == "delay")
         {
-            // The pause lasts about ten frames while deltaColor falls by 0.1 each time.
-            deltaColor -= 0.1f;
-            if (deltaColor < 0)
+            // The pause lasts about ten frames while phaseCountdown falls by 0.1 each time.
+            phaseCountdown -= 0.1f;
+            if (phaseCountdown < 0)
             {
-                deltaColor = 1.0f;
+                phaseCountdown = 1.0f;
                 status = "fly";
             }
         }
