@@ -237,13 +237,13 @@ public class BobScript : MonoBehaviour {
 		// These two calls give the world-space corners of the visible area, used to size the
 		// rewind overlay.
 		Vector2 bottomLeft = MainCamera.ScreenToWorldPoint(Vector2.zero);
-		Vector2 screenAreaInWorld = MainCamera.ScreenToWorldPoint(new Vector2(MainCamera.pixelWidth, MainCamera.pixelHeight));
+		Vector2 topRight = MainCamera.ScreenToWorldPoint(new Vector2(MainCamera.pixelWidth, MainCamera.pixelHeight));
 		// This is world units per 100 pixels. The screenshot sprite is built at 100 pixels per
 		// unit, so this scale stretches it to exactly fill the view. Example: a view 10 units tall
 		// on a 1080 px screen gives 10 / 10.8, about 0.926.
-		float Height = (screenAreaInWorld.y - bottomLeft.y)/(MainCamera.pixelHeight/100.0f);
-		float Width = (screenAreaInWorld.x - bottomLeft.x)/(MainCamera.pixelWidth/100.0f);
-		RewindScreen.transform.localScale = new Vector3(Width, Height, 1.0f);
+		float scaleY = (topRight.y - bottomLeft.y)/(MainCamera.pixelHeight/100.0f);
+		float scaleX = (topRight.x - bottomLeft.x)/(MainCamera.pixelWidth/100.0f);
+		RewindScreen.transform.localScale = new Vector3(scaleX, scaleY, 1.0f);
 		currentTipNumber = -1;
 	}
 	// Update is called once per frame
