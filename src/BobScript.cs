@@ -2488,9 +2488,9 @@ public class BobScript : MonoBehaviour {
 		
 		string lastName = thisEvent[thisEvent.Count-1].name;
 		
-		Debug.Log ("str1 " + lastName);
+		Debug.Log ("lastName " + lastName);
 		
-		Debug.Log ("str2 " + newName);
+		Debug.Log ("newName " + newName);
 		
 		// The same last-character pairing as CheckSameStair, applied to lift records.
 		if (lastName.Substring(lastName.Length -1) == newName.Substring(newName.Length-1)) {
