@@ -75,8 +75,8 @@ public class MapBuildScript : MonoBehaviour {
     void Update() {
         if (buildStatus == "startRemoveFences3") {
             // The coroutines for the two fences each decrement fencesKol when done. Setting it to
-            // 4 makes two decrements give 2, so the state becomes "startRemoveFences2". The 3 on
-            // line 259 works the same way and gives 1.
+            // 4 makes two decrements give 2, so the state becomes "startRemoveFences2". The 3 set
+            // in that state works the same way and gives 1.
             buildStatus = "removeFence" + fencesKol;
             fencesKol = 4;
             StartCoroutine(MoveElementByY(frontFence3, 0.44f, openSpeed, 0f));
